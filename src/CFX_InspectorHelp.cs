@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class CFX_InspectorHelp : MonoBehaviour
+{
+	public bool Locked;
+	public string Title;
+	public string HelpText;
+	public int MsgType;
+
+	/// <summary>
+	/// Adds "Unlock editing" to the component's context menu, which clears Locked.
+	/// </summary>
+	[ContextMenu("Unlock editing")]
+	void Unlock() { Locked = false; }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class VolumePopupOKButton : MonoBehaviour
+{
+	
+	void OnClick()
+	{
+		Destroy(transform.parent.gameObject);
+	}
+
+}
