@@ -199,6 +199,7 @@ public class ColouringManager : TypedSingleton<ColouringManager> {
     /// </summary>
     void Start() {
         CreateRenderTextures();
+        isStarted = true;
     }
 
     public static bool isStarted = false;

@@ -960,7 +960,7 @@ public partial class FingerPainting : MonoBehaviour
         currentActiveBrush.secondaryBrushColour = currentActiveSecondaryColour;
     }
 
-    public void SetNewColour(Color colour, bool isPrimary) {
+    public void SetNewColour(Color colour, bool isPrimary = true) {
         if (isPrimary) {
             currentActiveColour = colour;
             currentActiveBrush.brushColour = colour;
@@ -985,6 +985,7 @@ public partial class FingerPainting : MonoBehaviour
 		Gradient,
         ParticlePaint,
         GluePaint,
+        Pen,
     }
 
 	[System.Serializable]

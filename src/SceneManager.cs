@@ -14,7 +14,8 @@ public class SceneManager : TypedSingleton<SceneManager> {
 		DocWR,
 		CreativityStudio,
 		SofiaBedroom,
-		SofiaLab
+		SofiaLab,
+		VaticanIntro
 	}
 	
 	public SceneId currentlySelectedScene;

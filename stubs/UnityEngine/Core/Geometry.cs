@@ -1,0 +1,98 @@
+// Stand-in for UnityEngine's Rect, Bounds, Ray and Plane: geometry value types with real maths.
+using System;
+
+namespace UnityEngine
+{
+	public struct Rect
+	{
+		public float x, y, width, height;
+
+		public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
+
+		public float xMin { get { return x; } set { width += x - value; x = value; } }
+		public float yMin { get { return y; } set { height += y - value; y = value; } }
+		public float xMax { get { return x + width; } set { width = value - x; } }
+		public float yMax { get { return y + height; } set { height = value - y; } }
+		public Vector2 center { get { return new Vector2(x + width / 2f, y + height / 2f); } }
+		public Vector2 size { get { return new Vector2(width, height); } }
+		public bool Contains(Vector2 p) { return p.x >= xMin && p.x < xMax && p.y >= yMin && p.y < yMax; }
+		public bool Contains(Vector3 p) { return Contains((Vector2)p); }
+		public override string ToString() { return "(x:" + x + ", y:" + y + ", width:" + width + ", height:" + height + ")"; }
+	}
+
+	public struct Bounds
+	{
+		Vector3 c, e;
+
+		public Bounds(Vector3 center, Vector3 size) { c = center; e = size * 0.5f; }
+
+		public Vector3 center { get { return c; } set { c = value; } }
+		public Vector3 extents { get { return e; } set { e = value; } }
+		public Vector3 size { get { return e * 2f; } set { e = value * 0.5f; } }
+		public Vector3 min { get { return c - e; } }
+		public Vector3 max { get { return c + e; } }
+
+		public void SetMinMax(Vector3 min, Vector3 max) { e = (max - min) * 0.5f; c = min + e; }
+		public void Encapsulate(Vector3 p) { SetMinMax(Vector3.Min(min, p), Vector3.Max(max, p)); }
+		public void Encapsulate(Bounds b) { Encapsulate(b.min); Encapsulate(b.max); }
+		public bool Contains(Vector3 p)
+		{
+			Vector3 lo = min, hi = max;
+			return p.x >= lo.x && p.x <= hi.x && p.y >= lo.y && p.y <= hi.y && p.z >= lo.z && p.z <= hi.z;
+		}
+		public bool Intersects(Bounds b)
+		{
+			return min.x <= b.max.x && max.x >= b.min.x && min.y <= b.max.y && max.y >= b.min.y && min.z <= b.max.z && max.z >= b.min.z;
+		}
+		// Slab test: distance along the ray to the box (0 when the origin is inside).
+		public bool IntersectRay(Ray ray, out float distance)
+		{
+			float tmin = float.NegativeInfinity, tmax = float.PositiveInfinity;
+			Vector3 o = ray.origin, d = ray.direction, lo = min, hi = max;
+			for (int i = 0; i < 3; i++) {
+				float oi = i == 0 ? o.x : i == 1 ? o.y : o.z, di = i == 0 ? d.x : i == 1 ? d.y : d.z;
+				float l = i == 0 ? lo.x : i == 1 ? lo.y : lo.z, h = i == 0 ? hi.x : i == 1 ? hi.y : hi.z;
+				if (Mathf.Abs(di) < 1e-8f) { if (oi < l || oi > h) { distance = 0f; return false; } continue; }
+				float t1 = (l - oi) / di, t2 = (h - oi) / di;
+				if (t1 > t2) { float t = t1; t1 = t2; t2 = t; }
+				tmin = Mathf.Max(tmin, t1); tmax = Mathf.Min(tmax, t2);
+			}
+			distance = Mathf.Max(tmin, 0f);
+			return tmax >= tmin && tmax >= 0f;
+		}
+		public override string ToString() { return "Center: " + c + ", Extents: " + e; }
+	}
+
+	public struct Ray
+	{
+		Vector3 o, d;
+
+		public Ray(Vector3 origin, Vector3 direction) { o = origin; d = direction.normalized; }
+
+		public Vector3 origin { get { return o; } set { o = value; } }
+		public Vector3 direction { get { return d; } set { d = value.normalized; } }
+		public Vector3 GetPoint(float distance) { return o + d * distance; }
+		public override string ToString() { return "Origin: " + o + ", Dir: " + d; }
+	}
+
+	public struct Plane
+	{
+		Vector3 n;
+		float d;
+
+		public Plane(Vector3 inNormal, Vector3 inPoint) { n = inNormal.normalized; d = -Vector3.Dot(n, inPoint); }
+		public Plane(Vector3 inNormal, float d) { n = inNormal.normalized; this.d = d; }
+
+		public Vector3 normal { get { return n; } set { n = value; } }
+		public float distance { get { return d; } set { d = value; } }
+		public float GetDistanceToPoint(Vector3 point) { return Vector3.Dot(n, point) + d; }
+		public bool GetSide(Vector3 point) { return GetDistanceToPoint(point) > 0f; }
+		public bool Raycast(Ray ray, out float enter)
+		{
+			float v = Vector3.Dot(ray.direction, n), a = -Vector3.Dot(ray.origin, n) - d;
+			if (Mathf.Abs(v) < 1e-8f) { enter = 0f; return false; }
+			enter = a / v;
+			return enter > 0f;
+		}
+	}
+}
