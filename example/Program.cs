@@ -1,6 +1,7 @@
 // The start: builds the app's objects, runs the frames and performs the user's actions from an
 // actions file, one a line, as the engine would deliver them. The log goes to standard output.
 using System;
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 
@@ -12,41 +13,149 @@ public static class Program
 		string dataFolder = args.Length > 1 ? args[1] : Path.Combine(Path.GetTempPath(), "colouring-app");
 		SceneBuilder scene = new SceneBuilder(Path.GetFullPath(dataFolder));
 		scene.Load();
+		Report();
 		foreach (string line in File.ReadAllLines(actionsFile)) {
 			if (line.Trim().Length > 0 && !line.StartsWith("#")) {
-				Perform(scene, line.Trim());
+				Perform(line.Trim());
+				Report();
 			}
 		}
-		Console.WriteLine("Active panels: " + string.Join(", ", ActivePanels()));
 		return 0;
 	}
 
+	static int soundsReported;
+	static string panelsReported;
+
 	/// <summary>
-	/// One user action: "wait S" runs S seconds of frames, "click NAME" clicks the object of that
-	/// name or path through the UI event system.
+	/// What the user would hear and see since the last report: the sounds started and the panels shown.
 	/// </summary>
-	public static void Perform(SceneBuilder scene, string action)
+	static void Report()
 	{
-		Console.WriteLine("> " + action);
-		string[] words = action.Split(' ', 2);
-		switch (words[0]) {
-		case "wait":
-			Host.Run(float.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture));
-			break;
-		case "click":
-			GameObject target = GameObject.Find(words[1]);
-			if (target == null || !UICamera.HostClick(target)) {
-				Console.WriteLine("Nothing to click: " + words[1]);
-			}
-			Host.Step();
-			break;
-		default:
-			throw new ArgumentException("Unknown action: " + action);
+		for (; soundsReported < Host.SoundsPlayed.Count; soundsReported++) {
+			Console.WriteLine("[sound] " + Host.SoundsPlayed[soundsReported].name);
+		}
+		string panels = string.Join(", ", ActivePanels());
+		if (panels != panelsReported) {
+			Console.WriteLine("[panels] " + panels);
+			panelsReported = panels;
 		}
 	}
 
 	public static string[] ActivePanels()
 	{
 		return Array.ConvertAll(NGUITools.FindActive<UIPanel>(), p => p.name);
+	}
+
+	static float F(string word)
+	{
+		return float.Parse(word, CultureInfo.InvariantCulture);
+	}
+
+	static GameObject Named(string nameOrPath)
+	{
+		GameObject target = GameObject.Find(nameOrPath);
+		if (target == null) {
+			Console.WriteLine("Nothing named " + nameOrPath);
+		}
+		return target;
+	}
+
+	/// <summary>
+	/// Moves the given fingers from their start to their end positions over ten frames, then lifts them.
+	/// </summary>
+	static void Fingers(Vector2[] from, Vector2[] to)
+	{
+		for (int step = 0; step <= 10; step++) {
+			for (int i = 0; i < from.Length; i++) {
+				Host.SetTouch(i, Vector2.Lerp(from[i], to[i], step / 10f));
+			}
+			Host.Step();
+		}
+		for (int i = 0; i < from.Length; i++) {
+			Host.EndTouch(i);
+		}
+		Host.Step(2);
+	}
+
+	/// <summary>
+	/// One user action, as the engine would deliver it:
+	/// wait S | click NAME | tap X Y | drag X1 Y1 X2 Y2 | pinch X Y D1 D2 | pan X1 Y1 X2 Y2 |
+	/// uidrag NAME DX DY | slide NAME VALUE | key KEYCODE | answer BUTTON | pick FILE | gui TEXT
+	/// </summary>
+	public static void Perform(string action)
+	{
+		Console.WriteLine("> " + action);
+		string[] w = action.Split(' ');
+		string rest = action.Substring(w[0].Length).Trim();
+		GameObject target;
+		switch (w[0]) {
+		case "wait":
+			Host.Run(F(w[1]));
+			break;
+		case "click":
+			target = Named(rest);
+			if (target != null && !UICamera.HostClick(target)) {
+				Console.WriteLine("The click on " + rest + " was not taken");
+			}
+			Host.Step();
+			break;
+		case "tap":
+			Host.SetTouch(0, new Vector2(F(w[1]), F(w[2])));
+			Host.Step();
+			Host.EndTouch(0);
+			Host.Step(2);
+			break;
+		case "drag":
+			Fingers(new[] { new Vector2(F(w[1]), F(w[2])) }, new[] { new Vector2(F(w[3]), F(w[4])) });
+			break;
+		case "pinch": {
+			Vector2 centre = new Vector2(F(w[1]), F(w[2]));
+			Vector2 half1 = new Vector2(F(w[3]) / 2f, 0f), half2 = new Vector2(F(w[4]) / 2f, 0f);
+			Fingers(new[] { centre - half1, centre + half1 }, new[] { centre - half2, centre + half2 });
+			break;
+		}
+		case "pan": {
+			Vector2 from = new Vector2(F(w[1]), F(w[2])), to = new Vector2(F(w[3]), F(w[4])), apart = new Vector2(50f, 0f);
+			Fingers(new[] { from - apart, from + apart }, new[] { to - apart, to + apart });
+			break;
+		}
+		case "uidrag":
+			target = Named(w[1]);
+			if (target != null) {
+				UICamera.HostPress(target, true);
+				for (int i = 0; i < 10; i++) {
+					UICamera.HostDrag(target, new Vector2(F(w[2]), F(w[3])) / 10f);
+					Host.Step();
+				}
+				UICamera.HostPress(target, false);
+			}
+			Host.Step();
+			break;
+		case "slide":
+			target = Named(w[1]);
+			if (target != null) {
+				target.GetComponent<UIProgressBar>().value = F(w[2]);
+			}
+			Host.Step();
+			break;
+		case "key":
+			Host.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), w[1]));
+			Host.Step();
+			break;
+		case "answer":
+			EtceteraAndroid.HostAnswer(rest);
+			Host.Step();
+			break;
+		case "pick":
+			EtceteraAndroid.HostPick(Path.GetFullPath(rest));
+			Host.Step();
+			break;
+		case "gui":
+			Host.PressGuiButton(rest);
+			Host.Step();
+			break;
+		default:
+			throw new ArgumentException("Unknown action: " + action);
+		}
 	}
 }

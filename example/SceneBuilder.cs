@@ -4,7 +4,7 @@ using System;
 using System.IO;
 using UnityEngine;
 
-public class SceneBuilder
+public partial class SceneBuilder
 {
 	public GameObject uiRoot;
 	public Camera uiCamera;
@@ -43,7 +43,17 @@ public class SceneBuilder
 		BuildUIRoot();
 		BuildColouringManager();
 		BuildSplash();
+		// Each part of the app has its own file of this class.
+		BuildPages();
+		BuildPainting();
+		BuildStore();
+		BuildMenus();
 	}
+
+	partial void BuildPages();
+	partial void BuildPainting();
+	partial void BuildStore();
+	partial void BuildMenus();
 
 	/// <summary>
 	/// Loads the scene: every root built inactive is activated, so Awake runs once all fields are set.
