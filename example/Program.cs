@@ -51,9 +51,17 @@ public static class Program
 		return float.Parse(word, CultureInfo.InvariantCulture);
 	}
 
+	/// <summary>
+	/// The object of that name or path; a last part "#i" is the parent's i-th child.
+	/// </summary>
 	static GameObject Named(string nameOrPath)
 	{
-		GameObject target = GameObject.Find(nameOrPath);
+		int slash = nameOrPath.LastIndexOf("/#");
+		GameObject target = slash < 0 ? GameObject.Find(nameOrPath) : GameObject.Find(nameOrPath.Substring(0, slash));
+		if (target != null && slash >= 0) {
+			int index = int.Parse(nameOrPath.Substring(slash + 2));
+			target = index < target.transform.childCount ? target.transform.GetChild(index).gameObject : null;
+		}
 		if (target == null) {
 			Console.WriteLine("Nothing named " + nameOrPath);
 		}

@@ -48,12 +48,20 @@ public partial class SceneBuilder
 		BuildPainting();
 		BuildStore();
 		BuildMenus();
+		BuildBrushes();
+		BuildTools();
+		BuildBackgroundsAndStickers();
+		BuildPortfolio();
 	}
 
 	partial void BuildPages();
 	partial void BuildPainting();
 	partial void BuildStore();
 	partial void BuildMenus();
+	partial void BuildBrushes();
+	partial void BuildTools();
+	partial void BuildBackgroundsAndStickers();
+	partial void BuildPortfolio();
 
 	/// <summary>
 	/// Loads the scene: every root built inactive is activated, so Awake runs once all fields are set.
