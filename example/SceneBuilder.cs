@@ -2,6 +2,7 @@
 // that the scenes would set (only what the jobs need). The example program and the tests use it.
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 
 public partial class SceneBuilder
@@ -35,10 +36,18 @@ public partial class SceneBuilder
 		Host.Reset();
 		prefabs = new GameObject("Prefabs");
 		prefabs.SetActive(false);
-		// The app's statics start afresh, as in a new process.
+		// The app's statics start afresh, as in a new process: no event handlers, flags at their start.
+		foreach (Type type in typeof(ColouringManager).Assembly.GetTypes()) {
+			foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)) {
+				if (!type.ContainsGenericParameters && typeof(Delegate).IsAssignableFrom(field.FieldType)) {
+					field.SetValue(null, null);
+				}
+			}
+		}
 		ColouringManager.isStarted = false;
 		NGUISwitchMenu.panelHistory.Clear();
 		TitleScreenInit.hasIdlePromptPlayed = false;
+		LineArtSelection.hasLockedClipPlayed = false;
 
 		BuildUIRoot();
 		BuildColouringManager();
