@@ -1,6 +1,7 @@
 // The start: builds the app's objects, runs the frames and performs the user's actions from an
 // actions file, one a line, as the engine would deliver them. The log goes to standard output.
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using UnityEngine;
@@ -23,17 +24,38 @@ public static class Program
 		return 0;
 	}
 
-	static int soundsReported;
+	static readonly Dictionary<string, int> reported = new Dictionary<string, int>();
+	static readonly HashSet<EtceteraAndroid.Alert> alertsReported = new HashSet<EtceteraAndroid.Alert>();
 	static string panelsReported;
 
+	static void Report<T>(string tag, IList<T> items, Func<T, string> text)
+	{
+		int done;
+		reported.TryGetValue(tag, out done);
+		for (; done < items.Count; done++) {
+			Console.WriteLine("[" + tag + "] " + text(items[done]));
+		}
+		reported[tag] = done;
+	}
+
 	/// <summary>
-	/// What the user would hear and see since the last report: the sounds started and the panels shown.
+	/// What the user would hear and see since the last report, and what the app asked of the device:
+	/// sounds, alerts, web pages, Java calls, movies, review prompts, levels, quitting and the panels shown.
 	/// </summary>
 	static void Report()
 	{
-		for (; soundsReported < Host.SoundsPlayed.Count; soundsReported++) {
-			Console.WriteLine("[sound] " + Host.SoundsPlayed[soundsReported].name);
+		Report("sound", Host.SoundsPlayed, c => c.name);
+		foreach (EtceteraAndroid.Alert a in EtceteraAndroid.Alerts) {
+			if (alertsReported.Add(a)) {
+				Console.WriteLine("[alert] " + a.title + ": " + a.message + " (" + string.Join(", ", a.buttons) + ")");
+			}
 		}
+		Report("url", Host.OpenedUrls, u => u);
+		Report("android", Host.AndroidCalls, c => c);
+		Report("movie", Host.Movies, m => m);
+		Report("review", EtceteraAndroid.ReviewPrompts, r => r);
+		Report("level", Host.LevelRequests, l => l);
+		Report("quit", Host.QuitRequested ? new[] { "" } : new string[0], q => "the app quits");
 		string panels = string.Join(", ", ActivePanels());
 		if (panels != panelsReported) {
 			Console.WriteLine("[panels] " + panels);
@@ -87,8 +109,9 @@ public static class Program
 
 	/// <summary>
 	/// One user action, as the engine would deliver it:
-	/// wait S | click NAME | tap X Y | drag X1 Y1 X2 Y2 | pinch X Y D1 D2 | pan X1 Y1 X2 Y2 |
-	/// uidrag NAME DX DY | slide NAME VALUE | key KEYCODE | answer BUTTON | pick FILE | gui TEXT
+	/// wait S | click NAME | tap X Y | drag X1 Y1 X2 Y2 | pinch X Y D1 D2 | pan X1 Y1 X2 Y2 | twist X Y D A1 A2 |
+	/// uidrag NAME DX DY | slide NAME VALUE | key KEYCODE | answer BUTTON | pick FILE | gui TEXT |
+	/// network on|off | labels NAME | show NAME | files | release BUTTON | send NAME METHOD TEXT
 	/// </summary>
 	public static void Perform(string action)
 	{
@@ -127,6 +150,13 @@ public static class Program
 			Fingers(new[] { from - apart, from + apart }, new[] { to - apart, to + apart });
 			break;
 		}
+		case "twist": {
+			Vector2 centre = new Vector2(F(w[1]), F(w[2]));
+			float radius = F(w[3]) / 2f, from = F(w[4]) * Mathf.Deg2Rad, to = F(w[5]) * Mathf.Deg2Rad;
+			Vector2 arm1 = new Vector2(Mathf.Cos(from), Mathf.Sin(from)) * radius, arm2 = new Vector2(Mathf.Cos(to), Mathf.Sin(to)) * radius;
+			Fingers(new[] { centre - arm1, centre + arm1 }, new[] { centre - arm2, centre + arm2 });
+			break;
+		}
 		case "uidrag":
 			target = Named(w[1]);
 			if (target != null) {
@@ -156,6 +186,41 @@ public static class Program
 			break;
 		case "pick":
 			EtceteraAndroid.HostPick(Path.GetFullPath(rest));
+			Host.Step();
+			break;
+		case "network":
+			Host.InternetReachability = w[1] == "on" ? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable;
+			break;
+		case "labels":
+			target = Named(rest);
+			if (target != null) {
+				foreach (UILabel label in target.GetComponentsInChildren<UILabel>()) {
+					Console.WriteLine("[label] " + label.transform.parent.name + "/" + label.name + ": " + label.text);
+				}
+			}
+			break;
+		case "show":
+			target = Named(rest);
+			if (target != null) {
+				Console.WriteLine("[show] " + rest + ": active " + target.activeInHierarchy + ", position " + target.transform.localPosition + ", scale " + target.transform.localScale);
+			}
+			break;
+		case "files":
+			foreach (string file in Directory.GetFiles(Host.PersistentDataPath, "*", SearchOption.AllDirectories)) {
+				Console.WriteLine("[file] " + Path.GetRelativePath(Host.PersistentDataPath, file));
+			}
+			break;
+		case "release":
+			if (!EasyButton.Release(rest)) {
+				Console.WriteLine("No button " + rest);
+			}
+			Host.Step();
+			break;
+		case "send":
+			target = Named(w[1]);
+			if (target != null) {
+				target.SendMessage(w[2], w[3]);
+			}
 			Host.Step();
 			break;
 		case "gui":

@@ -112,9 +112,12 @@ public partial class SceneBuilder
 		return cam;
 	}
 
+	/// <summary>
+	/// A panel under the UI camera, as in NGUI's 2D root.
+	/// </summary>
 	UIPanel Panel(string name, bool active)
 	{
-		GameObject go = Child(uiRoot, name);
+		GameObject go = Child(uiCamera.gameObject, name);
 		go.SetActive(active);
 		return go.AddComponent<UIPanel>();
 	}
@@ -126,6 +129,9 @@ public partial class SceneBuilder
 		uiRoot.AddComponent<UIRoot>();
 		GameObject cameraObject = Child(uiRoot, "Camera");
 		uiCamera = AddCamera(cameraObject, 1 << nguiLayer);
+		// The UI camera sees both sides of the UI plane, as NGUI's 2D camera does, so rays hit it.
+		uiCamera.nearClipPlane = -10f;
+		uiCamera.farClipPlane = 10f;
 		cameraObject.AddComponent<UICamera>();
 		AddCamera(Child(uiRoot, "StrokeCamera"), 1 << LayerMask.NameToLayer("FingerPaintingStaticStrokes"));
 		AddCamera(Child(uiRoot, "StrokeCameraDoNotClear"), 1 << LayerMask.NameToLayer("FingerPaintingStaticStrokes"));
@@ -158,13 +164,6 @@ public partial class SceneBuilder
 		colouringManager.whiteTexture = Plain("White", Color.white);
 		colouringManager.blackTexture = Plain("Black", Color.black);
 		colouringManager.zeroTexture = Plain("Zero", new Color(0, 0, 0, 0));
-
-		int groups = Enum.GetValues(typeof(ColouringManager.ColourPaletteGroup)).Length;
-		colouringManager.palettes = new ColouringManager.ColourPalette[groups];
-		for (int i = 0; i < groups; i++) {
-			colouringManager.palettes[i] = new ColouringManager.ColourPalette();
-			colouringManager.palettes[i].colours = new Color[] { Color.red, Color.green, Color.blue };
-		}
 
 		AddPicture(go, ColouringManager.ColourPaletteGroup.Blank, "01");
 		go.AddComponent<GarbageCollector>();
@@ -202,5 +201,7 @@ public partial class SceneBuilder
 		splash.mickeyMouseClubhouseClip = Clip("IntroDialog", 3f);
 		NGUISwitchMenu switchMenu = splashPanel.gameObject.AddComponent<NGUISwitchMenu>();
 		switchMenu.nextPanel = titlePanel;
+		// The splash is destroyed once left, so it stays out of the menu history.
+		switchMenu.addThisMenuToHistory = false;
 	}
 }
