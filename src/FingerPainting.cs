@@ -484,6 +484,7 @@ public partial class FingerPainting : MonoBehaviour
         lineOverlayQuad.GetComponent<Renderer>().material.mainTexture = lineTexture;
         lineOverlayQuad.GetComponent<Renderer>().material.SetTexture("_MaskTex", null);
 
+        Spawn3DModel();
         // Now draw the geometry stickers
         GeometryStickerManagerCS.Instance.DeserializeStickers(savedFileName);
 				
@@ -722,6 +723,7 @@ public partial class FingerPainting : MonoBehaviour
             
             GeometryStickerManagerCS.Instance.stickerCamera = spawnedCamera;
             geoBackground.imageGeo = spawned3DModel;
+            geoStickerBackground = spawned3DModel;
         } else {
             // Test hiding the model in favor of the stamps
             NGUITools.SetActive(spawned3DModel, false);
@@ -1543,6 +1545,7 @@ public partial class FingerPainting : MonoBehaviour
 			for (int i = 1; i <= numExtraPoints; i++) {
 				Vector2 newIntermediatePoint = Vector2.Lerp(startPos, uvCoord, (float)i / (float)numExtraPoints); // we want to insert this much farther before the current posiion
 				thisStroke.points.Add(newIntermediatePoint);
+				AddMirroredPoints(thisStroke, newIntermediatePoint);
 				// prevUVCoord ends at the last interpolated point, not at uvCoord, so the leftover
 				// distance carries into the next move.
 				prevUVCoord = newIntermediatePoint;
@@ -1553,6 +1556,7 @@ public partial class FingerPainting : MonoBehaviour
         // position, so the current point is added explicitly.
         if (isSingleTap || thisStroke.brush.particlePrefab != null) {
             thisStroke.points.Add(uvCoord);
+            AddMirroredPoints(thisStroke, uvCoord);
         }
 
         // Sizes and colours are built one per point, so all three arrays passed below have the
