@@ -82,7 +82,7 @@ public class SecondaryPanelManager : MonoBehaviour {
 				NGUITools.PlaySound(openSecondaryPanelClip);
 				currentActivePanel = selection;
 				secondaryPanels[i].GetComponent<AutoSelectTool>().AutoSelect();
-			} else if (prevActivePanel != (int)SecondarySelection.none) {
+			} else if (i == prevActivePanel) {
 				//If a panel was already active, then play the closing animation
 				TweenPosition prevTween = secondaryPanels[prevActivePanel].GetComponent<TweenPosition>();
 				prevTween.ResetToBeginning();
