@@ -196,6 +196,7 @@ public class UnityIAPManager : MonoBehaviour, IStoreListener
                 // The first phase of restoration. If no more responses are received on ProcessPurchase then 
                 // no purchases are available to be restored.
                 Debug.Log("RestorePurchases continuing: " + result + ". If no further messages, no purchases available to restore.");
+                StoreIAPManager.Instance.SendMessage("onTransactionsRestored", result);
 
 
 
@@ -229,7 +230,7 @@ public class UnityIAPManager : MonoBehaviour, IStoreListener
 
         // handle the case that the user has the game, but reinstalled since then, or does not sync their IAP cleanly
         RestorePurchases();
-        StoreIAPManager.Instance.RefreshIAPButtons();
+        StoreIAPManager.Instance.SendMessage("onBillerReady");
     }
 
 
