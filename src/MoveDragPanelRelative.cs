@@ -72,7 +72,7 @@ public class MoveDragPanelRelative : MonoBehaviour {
 			sprite.enabled = draggablePanel.shouldMoveHorizontally && scrollBar.scrollValue > 0f;
 		
 		//If the object is being pressed, and enough time has passed, proceed to do call Move(), with designated delta
-		if (mIsPressed && (Time.realtimeSinceStartup < mNextClick)) 
+		if (mIsPressed && (Time.realtimeSinceStartup > mNextClick)) 
 		{
 			mNextClick = Time.realtimeSinceStartup + interval;
             Move();
