@@ -7,12 +7,12 @@ public class Fruit : MonoBehaviour {
 
     void OnEnable()
     {
-        
+        FingerGestures.OnFingerTap += FingerGestures_OnFingerTap;
     }
 
     void OnDisable()
     {
-        
+        FingerGestures.OnFingerTap -= FingerGestures_OnFingerTap;
     }
 
     public void OnHit()
