@@ -11,9 +11,10 @@ public partial class SceneBuilder
 	public SceneManager rooms;
 
 	/// <summary>
-	/// The canvas fills the screen: 768 x 1366 UI pixels, as a 10 x 10 plane facing the UI camera.
+	/// The canvas, a 10 x 10 plane facing the UI camera, is made for a 4:3 screen: 1024 UI pixels
+	/// wide, in the stroke layers' aspect. FingerPaintingCanvasPosition fits it to the screen.
 	/// </summary>
-	public const float CanvasWidth = 768f, CanvasHeight = 1366f;
+	public const float CanvasWidth = 1024f, CanvasHeight = 1024f * 1366f / 768f;
 
 	partial void BuildPainting()
 	{
@@ -21,9 +22,8 @@ public partial class SceneBuilder
 		GameObject canvas = fingerPainting.gameObject;
 		canvas.transform.localRotation = Quaternion.Euler(-90f, 0f, 0f);
 		canvas.transform.localScale = new Vector3(CanvasWidth / 10f, 1f, CanvasHeight / 10f);
-		canvas.GetComponent<BoxCollider>().size = new Vector3(10f, 0.01f, 10f);
 		canvas.AddComponent<MeshFilter>().sharedMesh = Quad(10f, true);
-		fingerPainting.paintingAspectRatio = CanvasHeight / CanvasWidth;
+		canvas.GetComponent<MeshCollider>().sharedMesh = canvas.GetComponent<MeshFilter>().sharedMesh;
 
 		// The stroke space: y from -1 to 1 over the canvas height, x over the width in the same units.
 		Transform uvSpace = Child(canvas, "UVSpace").transform;
@@ -52,6 +52,9 @@ public partial class SceneBuilder
 		fingerPainting.toolBarCollider = toolBar.AddComponent<BoxCollider>();
 		fingerPainting.toolBarCollider.size = new Vector3(CanvasWidth, 200f, 1f);
 		fingerPainting.topOfToolBarTransform = Child(toolBar, "Top").transform;
+		FingerPaintingCanvasPosition canvasPosition = panel.transform.Find("CanvasAnchor").gameObject.AddComponent<FingerPaintingCanvasPosition>();
+		canvasPosition.toolBarCollider = fingerPainting.toolBarCollider;
+		canvasPosition.fingerPainting = fingerPainting;
 
 		// The brush buttons of toggle group 1: the pencil pointer, the default brush, magic and camera.
 		fingerPainting.paintBrushToggle = Toggle(toolBar, "PaintBrushTool", 1);

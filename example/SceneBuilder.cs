@@ -138,11 +138,11 @@ public partial class SceneBuilder
 
 		titlePanel = Panel("TitlePanel", false);
 		paintingPanel = Panel("PaintingPanel", false);
-		GameObject zoom = Child(paintingPanel.gameObject, "Zoom");
+		GameObject zoom = Child(Child(paintingPanel.gameObject, "CanvasAnchor"), "Zoom");
 		GameObject pan = Child(zoom, "Pan");
 		GameObject canvas = Child(pan, "FingerPainting");
 		canvas.AddComponent<MeshRenderer>();
-		canvas.AddComponent<BoxCollider>();
+		canvas.AddComponent<MeshCollider>();
 		fingerPainting = canvas.AddComponent<FingerPainting>();
 		fingerPainting.uiCamera = uiCamera;
 	}

@@ -17,10 +17,12 @@ public class PaintingTests
 		return scene;
 	}
 
-	// The stroke space of a screen point: the canvas fills the screen, y -1..1 over its height.
+	// The stroke space of a screen point, y -1..1 over the canvas height (checked in the first test).
 	static Vector2 UV(float x, float y)
 	{
-		return new Vector2(x - 384f, y - 683f) * (2f / 1366f);
+		Vector2 uv;
+		Assert.True(FingerPainting.instance.ScreenToUVSpace(new Vector2(x, y), out uv));
+		return uv;
 	}
 
 	static BrushStroke Newest() { return BrushStroke.activeBrushStrokes.Last(); }
@@ -57,6 +59,11 @@ public class PaintingTests
 		RenderTexture layer = scene.colouringManager.strokeRenderTextureStatic;
 		Graphics.Blit(Solid(Color.blue), layer);
 		Assert.False(scene.colouringManager.isModified);
+		// The canvas centre is the stroke space's origin, and its top edge is y = 1.
+		Vector2 centre = scene.uiCamera.WorldToScreenPoint(scene.fingerPainting.transform.position);
+		float halfHeight = scene.fingerPainting.GetComponent<Collider>().bounds.size.y / 2f * Screen.height / 2f;
+		AssertNear(Vector2.zero, UV(centre.x, centre.y));
+		AssertNear(new Vector2(0.5f, 0.9f), UV(centre.x + halfHeight / 2f, centre.y + 0.9f * halfHeight));
 
 		Program.Perform("drag 200 700 500 900");
 		BrushStroke stroke = Newest();
@@ -89,15 +96,15 @@ public class PaintingTests
 	[Fact]
 	public void TouchesOffTheCanvasPaintNothing()
 	{
-		// A wider screen leaves strips beside the canvas.
-		Host.SetScreen(1024, 1366);
+		// On a narrower screen the canvas, fitted to the width, leaves a strip at the top, where only
+		// the trigger box of the visible area is.
+		Host.SetScreen(640, 1386);
 		try {
-			OpenPage();
-			Program.Perform("tap 20 700");
-			Program.Perform("drag 1000 700 1010 900");
-			Assert.NotEmpty(Host.DrawnMeshes);
-			Assert.All(Host.DrawnMeshes, m => Assert.Empty(m.triangles));
-			Assert.All(BrushStroke.activeBrushStrokes, s => Assert.Equal(0, Quads(s)));
+			SceneBuilder scene = OpenPage();
+			Program.Perform("tap 320 1380");
+			Program.Perform("drag 100 1380 500 1383");
+			Assert.Empty(BrushStroke.activeBrushStrokes);
+			Assert.False(scene.colouringManager.isModified);
 		} finally {
 			Host.SetScreen(768, 1366);
 		}
@@ -240,7 +247,7 @@ public class PaintingTests
 		// Each particle that dies is a quad where it was emitted, on the trail; the trail fades out.
 		Host.Run(1.2f);
 		Assert.Equal(count, Quads(glitter));
-		Assert.InRange(Centre(glitter, 0).y, UV(0, 300).y - 0.02f, UV(0, 300).y + 0.02f);
+		Assert.InRange(Centre(glitter, 0).y, UV(384, 300).y - 0.02f, UV(384, 300).y + 0.02f);
 		Assert.False(glue.GetComponent<MeshRenderer>().enabled);
 		Assert.All(MeshOf(glue).colors32, c => Assert.Equal(0, c.a));
 		Assert.True(later != null);
@@ -287,11 +294,17 @@ public class PaintingTests
 		}
 		Assert.Equal(Vector3.one, zoom.localScale);
 
-		// Unzoomed, a sideways pan springs back, and the canvas rises only until it meets the tool bar's top.
-		Program.Perform("pan 384 700 200 700");
-		Assert.Equal(0f, pan.localPosition.x, 2);
-		Program.Perform("pan 384 700 384 1000");
-		Assert.Equal(200f, pan.localPosition.y, 1);
+		// Unzoomed, a pan springs back; zoomed, it moves the canvas only as far as it still covers
+		// the view above the tool bar.
+		Program.Perform("pan 384 700 200 900");
+		Assert.True(pan.localPosition.magnitude < 1f);
+		Program.Perform("pinch 384 700 100 700");
+		Program.Perform("pan 384 700 384 1300");
+		Assert.True(pan.localPosition.y > 100f);
+		Bounds band = scene.fingerPainting.GetComponentInChildren<BoxCollider>().bounds;
+		Assert.Equal(scene.fingerPainting.toolBarCollider.bounds.max.y, band.min.y, 3);
+		Assert.True(band.max.y > 1f);
+		Program.Perform("pinch 384 700 700 100");
 
 		// A second finger ends the stroke in progress.
 		Host.SetTouch(0, new Vector2(200f, 700f));

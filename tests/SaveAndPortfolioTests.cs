@@ -140,8 +140,9 @@ public class SaveAndPortfolioTests
 		Assert.Equal(-1, PlayerPrefs.GetInt(stem + ".png_backgroundIndex", 7));
 		Texture2D picture = Image(stem + ".png"), full = Image("SS_" + stem + ".jpg"), thumbnail = Image("TN_" + stem + ".jpg");
 		Assert.Equal(new[] { 768, 1365 }, new[] { picture.width, picture.height });
-		Assert.Equal(new[] { 768, 1366 }, new[] { full.width, full.height });
-		Assert.Equal(new[] { 384, 683 }, new[] { thumbnail.width, thumbnail.height });
+		// The JPGs hold the visible band above the tool bar, in its aspect (1.519).
+		Assert.Equal(new[] { 768, 1167 }, new[] { full.width, full.height });
+		Assert.Equal(new[] { 384, 583 }, new[] { thumbnail.width, thumbnail.height });
 
 		// A second drawing of the same page with a custom background and a stored index.
 		OpenPage(scene);
@@ -193,7 +194,7 @@ public class SaveAndPortfolioTests
 		PortfolioPage page = scene.portfolioGallery.GetComponentInChildren<PortfolioPage>();
 		UITexture thumbnail = page.transform.Find("Thumbnail").GetComponent<UITexture>();
 		Assert.Equal(384, thumbnail.mainTexture.width);
-		Assert.Equal((int)(400 * 683f / 384f), thumbnail.height);
+		Assert.Equal((int)(400 * 583f / 384f), thumbnail.height);
 		Assert.Equal(5, page.GetComponent<UITexture>().depth);
 
 		// Scrolled far away it frees its thumbnail and leaves the front; back near the centre it loads again.

@@ -207,8 +207,16 @@ public class StickersTests
 		Assert.False(model.GetComponent<Renderer>().enabled);
 		Assert.Same(camera, scene.stickers.stickerCamera);
 		Assert.Equal(SceneBuilder.RevealWidth / 2f, camera.orthographicSize);
-		AssertNear(Vector2.zero, new Vector2(camera.rect.xMin, camera.rect.yMin), 1e-4f);
-		AssertNear(Vector2.one, new Vector2(camera.rect.xMax, camera.rect.yMax), 1e-4f);
+		// Its view is the canvas's rectangle on the screen (once the canvas is fitted to the screen,
+		// which happens after the painting panel first shows).
+		scene.paintingPanel.gameObject.SetActive(false);
+		Host.Step();
+		scene.paintingLoader.SetPictureId(fp.pictureId);
+		model = fp.spawned3DModel;
+		camera = fp.spawnedCamera;
+		Bounds canvas = fp.GetComponent<Renderer>().bounds;
+		AssertNear(scene.uiCamera.WorldToViewportPoint(canvas.min), new Vector2(camera.rect.xMin, camera.rect.yMin), 1e-4f);
+		AssertNear(scene.uiCamera.WorldToViewportPoint(canvas.max), new Vector2(camera.rect.xMax, camera.rect.yMax), 1e-4f);
 		Assert.Equal(new Vector3(1000f, 0f, -10f), camera.transform.position);
 		Assert.Equal(5f, camera.nearClipPlane, 3);
 		Assert.Equal(20f, camera.farClipPlane, 3);

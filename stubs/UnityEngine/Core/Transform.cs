@@ -28,7 +28,7 @@ namespace UnityEngine
 			set { lr = p == null ? value : Quaternion.Inverse(p.rotation) * value; }
 		}
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-		public Vector3 lossyScale { get { return p == null ? ls : Vector3.Scale(p.lossyScale, ls); } }
+		public Vector3 lossyScale { get { return AxisScale(localToWorldMatrix, rotation); } }
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
 		public Vector3 up { get { return rotation * Vector3.up; } }
 		public Vector3 right { get { return rotation * Vector3.right; } }
@@ -45,16 +45,16 @@ namespace UnityEngine
 			if (ReferenceEquals(parent, p)) return;
 			for (Transform a = parent; a != null; a = a.p)
 				if (a == this) { Debug.LogError("Cannot make " + name + " a child of itself."); return; }
-			Vector3 wp = position, ws = lossyScale;
+			Vector3 wp = position;
 			Quaternion wr = rotation;
+			Matrix4x4 world = localToWorldMatrix;
 			if (p != null) p.children.Remove(this);
 			p = parent;
 			if (p != null) p.children.Add(this);
 			if (worldPositionStays) {
 				position = wp;
 				rotation = wr;
-				Vector3 ps = p == null ? Vector3.one : p.lossyScale;
-				ls = new Vector3(Div(ws.x, ps.x), Div(ws.y, ps.y), Div(ws.z, ps.z));
+				ls = AxisScale(p == null ? world : p.worldToLocalMatrix * world, lr);
 			}
 			Host.Sync(go);
 		}
@@ -133,5 +133,12 @@ namespace UnityEngine
 		public IEnumerator GetEnumerator() { for (int i = 0; i < children.Count; i++) yield return children[i]; }
 
 		static float Div(float a, float b) { return b == 0f ? 0f : a / b; }
+
+		// The scale along the axes of rotation r of a rotation-and-scale matrix, as the engine reads it.
+		static Vector3 AxisScale(Matrix4x4 m, Quaternion r)
+		{
+			Quaternion inv = Quaternion.Inverse(r);
+			return new Vector3((inv * m.MultiplyVector(Vector3.right)).x, (inv * m.MultiplyVector(Vector3.up)).y, (inv * m.MultiplyVector(Vector3.forward)).z);
+		}
 	}
 }
