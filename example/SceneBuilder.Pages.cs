@@ -25,6 +25,10 @@ public partial class SceneBuilder
 		paintingLoader = Child(uiRoot, "PaintingPanelLoader").AddComponent<LoadPaintingPanel>();
 		paintingLoader.paintingPanelCreativity = paintingPanel.gameObject;
 		paintingLoader.creativityFingerpainting = fingerPainting;
+		// A button on the painting panel that turns to the group's second page.
+		SetFingerPaintingPicture nextPicture = Child(paintingPanel.gameObject, "NextPicture").AddComponent<SetFingerPaintingPicture>();
+		nextPicture.pictureId = new ColouringManager.PictureId(PropertyGroup, "02");
+		nextPicture.fingerPainting = fingerPainting;
 
 		BuildTitle();
 		BuildLineArt();

@@ -203,5 +203,10 @@ public partial class SceneBuilder
 		switchMenu.nextPanel = titlePanel;
 		// The splash is destroyed once left, so it stays out of the menu history.
 		switchMenu.addThisMenuToHistory = false;
+
+		// A short sample that plays as the app starts and then removes itself.
+		GameObject sample = Root("InitialSample");
+		sample.AddComponent<AudioSource>().clip = Clip("InitialSample", 1f);
+		sample.AddComponent<InitialSample>();
 	}
 }

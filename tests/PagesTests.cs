@@ -122,6 +122,11 @@ public class PagesTests
 		Assert.Equal("Cruise01_01_bkg", scene.fingerPainting.backgroundVisibilityMask.name);
 		Assert.Equal(-1, scene.fingerPainting.backgroundIndex);
 		Assert.DoesNotContain(Host.Log, line => line.StartsWith("Error:"));
+
+		// The painting panel's picture button turns to its page.
+		Program.Perform("click NextPicture");
+		Assert.Equal("Cruise01_02", scene.fingerPainting.pictureId.ToString());
+		Assert.Equal("Cruise01_02_lineartAA", scene.fingerPainting.lineOverlayQuad.GetComponent<Renderer>().material.mainTexture.name);
 	}
 
 	[Fact]

@@ -28,6 +28,8 @@ public class StartupTests
 		Assert.Equal(0, PlayerPrefs.GetInt("TalkedToLambie", 1));
 
 		Host.Run(2f);
+		Assert.Contains(Host.SoundsPlayed, c => c.name == "InitialSample");
+		Assert.True(GameObject.Find("InitialSample") == null);
 		Assert.False(scene.titlePanel.gameObject.activeSelf);
 		Host.Run(2f);
 		Assert.True(scene.titlePanel.gameObject.activeSelf);
