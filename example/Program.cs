@@ -65,7 +65,9 @@ public static class Program
 
 	public static string[] ActivePanels()
 	{
-		return Array.ConvertAll(NGUITools.FindActive<UIPanel>(), p => p.name);
+		// The screens: panels right under a UI camera.
+		UIPanel[] panels = Array.FindAll(NGUITools.FindActive<UIPanel>(), p => p.transform.parent != null && p.transform.parent.GetComponent<UICamera>() != null);
+		return Array.ConvertAll(panels, p => p.name);
 	}
 
 	static float F(string word)

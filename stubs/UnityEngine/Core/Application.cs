@@ -37,10 +37,8 @@ namespace UnityEngine
 		internal static readonly List<KeyValuePair<string, AsyncOperation>> additive = new List<KeyValuePair<string, AsyncOperation>>();
 
 		public static RuntimePlatform platform { get { return Host.Platform; } }
-		public static bool isEditor { get { return Host.Platform == RuntimePlatform.OSXEditor || Host.Platform == RuntimePlatform.WindowsEditor; } }
 		public static string persistentDataPath { get { return Host.PersistentDataPath; } }
 		public static string streamingAssetsPath { get { return Host.StreamingAssetsPath; } }
-		public static string dataPath { get { return Host.DataPath; } }
 		public static SystemLanguage systemLanguage { get { return Host.SystemLanguage; } }
 		public static NetworkReachability internetReachability { get { return Host.InternetReachability; } }
 		public static int targetFrameRate { get; set; }

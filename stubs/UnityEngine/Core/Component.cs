@@ -49,7 +49,6 @@ namespace UnityEngine
 		public Coroutine StartCoroutine(string methodName, object value) { return StartNamed(methodName, value, true); }
 		public void StopCoroutine(string methodName) { Host.StopCoroutines(this, co => co.method == methodName); }
 		public void StopCoroutine(IEnumerator routine) { Host.StopCoroutines(this, co => co.routine == routine); }
-		public void StopAllCoroutines() { Host.StopCoroutines(this, co => true); }
 		public void Invoke(string methodName, float time) { Host.Invoke(this, methodName, time); }
 		public static void print(object message) { Debug.Log(message); }
 

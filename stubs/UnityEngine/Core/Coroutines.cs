@@ -37,7 +37,6 @@ namespace UnityEngine
 		internal bool done;
 		internal AsyncOperation(bool done) { this.done = done; }
 		public bool isDone { get { return done; } }
-		public float progress { get { return done ? 1f : 0f; } }
 		bool IEngineWait.KeepWaiting { get { return !done; } }
 	}
 }

@@ -6,7 +6,6 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) { Write("", message); }
-		public static void LogWarning(object message) { Write("Warning: ", message); }
 		public static void LogError(object message) { Write("Error: ", message); }
 		public static void DrawLine(Vector3 start, Vector3 end) { }
 		public static void DrawLine(Vector3 start, Vector3 end, Color color) { }

@@ -40,26 +40,6 @@ namespace UnityEngine
 			Vector3 lo = min, hi = max;
 			return p.x >= lo.x && p.x <= hi.x && p.y >= lo.y && p.y <= hi.y && p.z >= lo.z && p.z <= hi.z;
 		}
-		public bool Intersects(Bounds b)
-		{
-			return min.x <= b.max.x && max.x >= b.min.x && min.y <= b.max.y && max.y >= b.min.y && min.z <= b.max.z && max.z >= b.min.z;
-		}
-		// Slab test: distance along the ray to the box (0 when the origin is inside).
-		public bool IntersectRay(Ray ray, out float distance)
-		{
-			float tmin = float.NegativeInfinity, tmax = float.PositiveInfinity;
-			Vector3 o = ray.origin, d = ray.direction, lo = min, hi = max;
-			for (int i = 0; i < 3; i++) {
-				float oi = i == 0 ? o.x : i == 1 ? o.y : o.z, di = i == 0 ? d.x : i == 1 ? d.y : d.z;
-				float l = i == 0 ? lo.x : i == 1 ? lo.y : lo.z, h = i == 0 ? hi.x : i == 1 ? hi.y : hi.z;
-				if (Mathf.Abs(di) < 1e-8f) { if (oi < l || oi > h) { distance = 0f; return false; } continue; }
-				float t1 = (l - oi) / di, t2 = (h - oi) / di;
-				if (t1 > t2) { float t = t1; t1 = t2; t2 = t; }
-				tmin = Mathf.Max(tmin, t1); tmax = Mathf.Min(tmax, t2);
-			}
-			distance = Mathf.Max(tmin, 0f);
-			return tmax >= tmin && tmax >= 0f;
-		}
 		public override string ToString() { return "Center: " + c + ", Extents: " + e; }
 	}
 
@@ -71,7 +51,6 @@ namespace UnityEngine
 
 		public Vector3 origin { get { return o; } set { o = value; } }
 		public Vector3 direction { get { return d; } set { d = value.normalized; } }
-		public Vector3 GetPoint(float distance) { return o + d * distance; }
 		public override string ToString() { return "Origin: " + o + ", Dir: " + d; }
 	}
 
@@ -86,7 +65,6 @@ namespace UnityEngine
 		public Vector3 normal { get { return n; } set { n = value; } }
 		public float distance { get { return d; } set { d = value; } }
 		public float GetDistanceToPoint(Vector3 point) { return Vector3.Dot(n, point) + d; }
-		public bool GetSide(Vector3 point) { return GetDistanceToPoint(point) > 0f; }
 		public bool Raycast(Ray ray, out float enter)
 		{
 			float v = Vector3.Dot(ray.direction, n), a = -Vector3.Dot(ray.origin, n) - d;

@@ -14,7 +14,7 @@ namespace UnityEngine
 
 		public static float FrameTime = 1f / 30f;
 		public static RuntimePlatform Platform = RuntimePlatform.Android;
-		public static string PersistentDataPath, StreamingAssetsPath, DataPath, ResourcesPath;
+		public static string PersistentDataPath, StreamingAssetsPath, ResourcesPath;
 		public static NetworkReachability InternetReachability = NetworkReachability.NotReachable;
 		public static SystemLanguage SystemLanguage = SystemLanguage.English;
 		public static int SystemMemorySize = 2048;

@@ -6,29 +6,25 @@ namespace UnityEngine
 {
 	public struct Touch
 	{
-		internal int id, taps;
-		internal Vector2 pos, delta;
-		internal float dt;
+		internal int id;
+		internal Vector2 pos;
 		internal TouchPhase ph;
 
 		public int fingerId { get { return id; } }
 		public Vector2 position { get { return pos; } }
-		public Vector2 deltaPosition { get { return delta; } }
-		public float deltaTime { get { return dt; } }
-		public int tapCount { get { return taps; } }
 		public TouchPhase phase { get { return ph; } }
 	}
 
 	public static class Input
 	{
 		// What the host set (raw) and what this frame reports.
-		class Finger { public int id; public Vector2 pos, last; public bool up, reported; public float lastTime; }
+		class Finger { public int id; public Vector2 pos, last; public bool up, reported; }
 		static readonly List<Finger> fingers = new List<Finger>();
 		static readonly List<Touch> frameTouches = new List<Touch>();
 		static Vector2 rawMouse;
 		static bool rawButton, held, wasHeld;
 		static Vector3 mouse;
-		static readonly HashSet<KeyCode> pressed = new HashSet<KeyCode>(), keys = new HashSet<KeyCode>(), keysUp = new HashSet<KeyCode>();
+		static readonly HashSet<KeyCode> pressed = new HashSet<KeyCode>(), keys = new HashSet<KeyCode>();
 		static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
 
 		public static Vector3 mousePosition { get { return mouse; } }
@@ -37,10 +33,7 @@ namespace UnityEngine
 		public static bool GetMouseButtonUp(int button) { return button == 0 && !held && wasHeld; }
 		public static Touch[] touches { get { return frameTouches.ToArray(); } }
 		public static int touchCount { get { return frameTouches.Count; } }
-		public static Touch GetTouch(int index) { return frameTouches[index]; }
-		public static bool GetKey(KeyCode key) { return keys.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return keys.Contains(key); }
-		public static bool GetKeyUp(KeyCode key) { return keysUp.Contains(key); }
 		public static float GetAxis(string axisName) { float v; return axes.TryGetValue(axisName, out v) ? v : 0f; }
 
 		internal static void SetTouch(int fingerId, Vector2 pos)
@@ -63,12 +56,11 @@ namespace UnityEngine
 		{
 			frameTouches.Clear();
 			foreach (Finger f in fingers.ToArray()) {
-				Touch t = new Touch { id = f.id, pos = f.pos, taps = 1, dt = Time.time - f.lastTime };
-				if (!f.reported) { t.ph = TouchPhase.Began; t.dt = 0f; f.reported = true; }
-				else if (f.up) { t.ph = TouchPhase.Ended; t.delta = f.pos - f.last; fingers.Remove(f); }
-				else if (f.pos != f.last) { t.ph = TouchPhase.Moved; t.delta = f.pos - f.last; }
+				Touch t = new Touch { id = f.id, pos = f.pos };
+				if (!f.reported) { t.ph = TouchPhase.Began; f.reported = true; }
+				else if (f.up) { t.ph = TouchPhase.Ended; fingers.Remove(f); }
+				else if (f.pos != f.last) { t.ph = TouchPhase.Moved; }
 				else t.ph = TouchPhase.Stationary;
-				if (t.ph != TouchPhase.Stationary) f.lastTime = Time.time;
 				f.last = f.pos;
 				frameTouches.Add(t);
 			}
@@ -79,9 +71,6 @@ namespace UnityEngine
 			}
 			else held = rawButton;
 			mouse = new Vector3(rawMouse.x, rawMouse.y, 0f);
-			keysUp.Clear();
-			keysUp.UnionWith(keys);
-			keysUp.ExceptWith(pressed);
 			keys.Clear();
 			keys.UnionWith(pressed);
 			pressed.Clear();
@@ -89,7 +78,7 @@ namespace UnityEngine
 
 		internal static void Clear()
 		{
-			fingers.Clear(); frameTouches.Clear(); pressed.Clear(); keys.Clear(); keysUp.Clear(); axes.Clear();
+			fingers.Clear(); frameTouches.Clear(); pressed.Clear(); keys.Clear(); axes.Clear();
 			rawMouse = Vector2.zero; mouse = Vector3.zero; rawButton = held = wasHeld = false;
 		}
 	}

@@ -26,11 +26,6 @@ namespace UnityEngine
 			m30 = 0f; m31 = 0f; m32 = 0f; m33 = 1f;
 		}
 
-		public Vector3 MultiplyPoint(Vector3 p)
-		{
-			float w = m30 * p.x + m31 * p.y + m32 * p.z + m33;
-			return MultiplyPoint3x4(p) / (w != 0f ? w : 1f);
-		}
 		public Vector3 MultiplyPoint3x4(Vector3 p)
 		{
 			return new Vector3(m00 * p.x + m01 * p.y + m02 * p.z + m03, m10 * p.x + m11 * p.y + m12 * p.z + m13, m20 * p.x + m21 * p.y + m22 * p.z + m23);
@@ -77,21 +72,6 @@ namespace UnityEngine
 				for (int i = 0; i < 4; i++) for (int j = 0; j < 4; j++) o[i * 4 + j] = (float)a[i, 4 + j];
 				return FromArray(o);
 			}
-		}
-
-		// OpenGL-style projections (camera looks down -z, clip z in -1..1).
-		public static Matrix4x4 Ortho(float left, float right, float bottom, float top, float zNear, float zFar)
-		{
-			return new Matrix4x4 {
-				m00 = 2f / (right - left), m03 = -(right + left) / (right - left),
-				m11 = 2f / (top - bottom), m13 = -(top + bottom) / (top - bottom),
-				m22 = -2f / (zFar - zNear), m23 = -(zFar + zNear) / (zFar - zNear), m33 = 1f };
-		}
-		public static Matrix4x4 Perspective(float fov, float aspect, float zNear, float zFar)
-		{
-			float c = 1f / Mathf.Tan(fov * Mathf.Deg2Rad * 0.5f);
-			return new Matrix4x4 {
-				m00 = c / aspect, m11 = c, m22 = -(zFar + zNear) / (zFar - zNear), m23 = -2f * zFar * zNear / (zFar - zNear), m32 = -1f };
 		}
 
 		float[] ToArray() { return new[] { m00, m01, m02, m03, m10, m11, m12, m13, m20, m21, m22, m23, m30, m31, m32, m33 }; }

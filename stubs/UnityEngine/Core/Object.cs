@@ -19,7 +19,6 @@ namespace UnityEngine
 			get { Component c = this as Component; return c != null && c.go != null ? c.go.objName : objName; }
 			set { Component c = this as Component; if (c != null && c.go != null) c.go.objName = value; else objName = value; }
 		}
-		public int GetInstanceID() { return id; }
 		public override string ToString() { return destroyed ? "null" : name + " (" + GetType().FullName + ")"; }
 
 		// A destroyed object is null to the engine's own comparisons.

@@ -20,8 +20,6 @@ namespace UnityEngine
 		public static void SetInt(string key, int value) { Set(key, value); }
 		public static void SetFloat(string key, float value) { Set(key, value); }
 		public static void SetString(string key, string value) { Set(key, value ?? ""); }
-		public static bool HasKey(string key) { return Get(key) != null; }
-		public static void DeleteAll() { Load(); values.Clear(); Save(); }
 
 		internal static void Save()
 		{

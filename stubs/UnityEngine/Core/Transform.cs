@@ -28,7 +28,6 @@ namespace UnityEngine
 			set { lr = p == null ? value : Quaternion.Inverse(p.rotation) * value; }
 		}
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-		public Vector3 lossyScale { get { return AxisScale(localToWorldMatrix, rotation); } }
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
 		public Vector3 up { get { return rotation * Vector3.up; } }
 		public Vector3 right { get { return rotation * Vector3.right; } }
@@ -60,20 +59,9 @@ namespace UnityEngine
 		}
 
 		public Transform root { get { Transform t = this; while (t.p != null) t = t.p; return t; } }
-		public bool IsChildOf(Transform parent)
-		{
-			for (Transform t = this; t != null; t = t.p) if (t == parent) return true;
-			return false;
-		}
 		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int index) { return children[index]; }
 		public int GetSiblingIndex() { return p == null ? 0 : p.children.IndexOf(this); }
-		public void SetSiblingIndex(int index)
-		{
-			if (p == null) return;
-			p.children.Remove(this);
-			p.children.Insert(Mathf.Clamp(index, 0, p.children.Count), this);
-		}
 
 		// "a/b/c" walks down through children by name ("/a/b" from the scene root a); inactive ones are found too.
 		public Transform Find(string name)
@@ -127,7 +115,6 @@ namespace UnityEngine
 			return new Vector3(Div(v.x, ls.x), Div(v.y, ls.y), Div(v.z, ls.z));
 		}
 		public Vector3 TransformDirection(Vector3 direction) { return rotation * direction; }
-		public Vector3 InverseTransformDirection(Vector3 direction) { return Quaternion.Inverse(rotation) * direction; }
 
 		// Walks the live child list, as the engine does.
 		public IEnumerator GetEnumerator() { for (int i = 0; i < children.Count; i++) yield return children[i]; }
