@@ -6,17 +6,6 @@ using Xunit;
 // Jobs 6 and 12: painting with a finger, undo, clear, zoom and pan.
 public class PaintingTests
 {
-	static SceneBuilder OpenPage()
-	{
-		SceneBuilder scene = StartupTests.NewScene();
-		scene.Load();
-		Host.Run(4f);
-		Program.Perform("click Cruise01");
-		Program.Perform("click LineArtGrid/#0");
-		Host.Run(1f);
-		return scene;
-	}
-
 	// The stroke space of a screen point, y -1..1 over the canvas height (checked in the first test).
 	static Vector2 UV(float x, float y)
 	{
@@ -55,7 +44,7 @@ public class PaintingTests
 	[Fact]
 	public void FingerPaintsStrokesAndDotsThatBakeInOrder()
 	{
-		SceneBuilder scene = OpenPage();
+		SceneBuilder scene = StartupTests.OpenFreePage();
 		RenderTexture layer = scene.colouringManager.strokeRenderTextureStatic;
 		Graphics.Blit(Solid(Color.blue), layer);
 		Assert.False(scene.colouringManager.isModified);
@@ -100,7 +89,7 @@ public class PaintingTests
 		// the trigger box of the visible area is.
 		Host.SetScreen(640, 1386);
 		try {
-			SceneBuilder scene = OpenPage();
+			SceneBuilder scene = StartupTests.OpenFreePage();
 			Program.Perform("tap 320 1380");
 			Program.Perform("drag 100 1380 500 1383");
 			Assert.Empty(BrushStroke.activeBrushStrokes);
@@ -113,7 +102,7 @@ public class PaintingTests
 	[Fact]
 	public void PointsFollowTheSpacingTimesTheSizeScale()
 	{
-		SceneBuilder scene = OpenPage();
+		SceneBuilder scene = StartupTests.OpenFreePage();
 		// Ten moves of 30 pixels: 0.0439 each, so four points a move at spacing 0.01, eight at half the size.
 		Program.Perform("drag 200 700 500 700");
 		Assert.Equal(40, Quads(Newest()));
@@ -126,7 +115,7 @@ public class PaintingTests
 	[Fact]
 	public void SymmetrySplatterAndKaleidoscopeAddTheirPoints()
 	{
-		OpenPage();
+		StartupTests.OpenFreePage();
 		Program.Perform("tap 300 1000");
 		Assert.Equal(1, Quads(Newest()));
 		// Symmetry: the touched point and nine copies turned in steps of 36 degrees about (0.5, 0.5).
@@ -162,7 +151,7 @@ public class PaintingTests
 	[Fact]
 	public void LockToLinesReadsTheRegionAlphaAtTheTouch()
 	{
-		SceneBuilder scene = OpenPage();
+		SceneBuilder scene = StartupTests.OpenFreePage();
 		Texture2D regions = new Texture2D(4, 4);
 		for (int y = 0; y < 4; y++) {
 			for (int x = 0; x < 4; x++) {
@@ -188,7 +177,7 @@ public class PaintingTests
 	[Fact]
 	public void GradientWatercolourEraserAndBrushClips()
 	{
-		SceneBuilder scene = OpenPage();
+		SceneBuilder scene = StartupTests.OpenFreePage();
 		Program.Perform("click GradientBrush");
 		Program.Perform("drag 200 700 500 700");
 		Color32[] colours = MeshOf(Newest()).colors32;
@@ -221,7 +210,7 @@ public class PaintingTests
 	[Fact]
 	public void ParticleBrushesAndGlueThatBecomesGlitter()
 	{
-		SceneBuilder scene = OpenPage();
+		SceneBuilder scene = StartupTests.OpenFreePage();
 		Program.Perform("click SparkleBrush");
 		Program.Perform("drag 200 400 300 400");
 		BrushStroke sparkles = Newest();
@@ -258,7 +247,7 @@ public class PaintingTests
 	[Fact]
 	public void UndoSwapsTheLayerAndClearEmptiesIt()
 	{
-		SceneBuilder scene = OpenPage();
+		SceneBuilder scene = StartupTests.OpenFreePage();
 		RenderTexture layer = scene.colouringManager.strokeRenderTextureStatic, undo = scene.colouringManager.undoRenderTexture;
 		Graphics.Blit(Solid(Color.blue), layer);
 		Program.Perform("drag 200 700 500 900");
@@ -281,7 +270,7 @@ public class PaintingTests
 	[Fact]
 	public void PinchZoomsWithinOneToThreeAndPanKeepsTheCanvasCovering()
 	{
-		SceneBuilder scene = OpenPage();
+		SceneBuilder scene = StartupTests.OpenFreePage();
 		Transform pan = scene.fingerPainting.transform.parent, zoom = pan.parent;
 		// Each pixel of pinch is 1/750 of zoom.
 		Program.Perform("pinch 384 700 100 700");

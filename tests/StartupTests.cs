@@ -14,6 +14,20 @@ public class StartupTests
 		return new SceneBuilder(folder);
 	}
 
+	/// <summary>
+	/// Starts the app and opens the property group's free page, as a user would.
+	/// </summary>
+	public static SceneBuilder OpenFreePage()
+	{
+		SceneBuilder scene = NewScene();
+		scene.Load();
+		Host.Run(4f);
+		Program.Perform("click Cruise01");
+		Program.Perform("click LineArtGrid/#0");
+		Host.Run(1f);
+		return scene;
+	}
+
 	[Fact]
 	public void SplashPlaysIntroThenSwitchesToTitle()
 	{

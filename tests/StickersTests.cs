@@ -7,17 +7,6 @@ using Xunit;
 // Jobs 10 and 11: backgrounds (swatch, camera, photo album), stickers and the reveal model.
 public class StickersTests
 {
-	static SceneBuilder OpenPage()
-	{
-		SceneBuilder scene = StartupTests.NewScene();
-		scene.Load();
-		Host.Run(4f);
-		Program.Perform("click Cruise01");
-		Program.Perform("click LineArtGrid/#0");
-		Host.Run(1f);
-		return scene;
-	}
-
 	static void Do(string action, params Vector2[] points)
 	{
 		foreach (Vector2 p in points) {
@@ -51,7 +40,7 @@ public class StickersTests
 	[Fact]
 	public void BackgroundsComeFromTheSwatchTheCameraAndTheAlbum()
 	{
-		SceneBuilder scene = OpenPage();
+		SceneBuilder scene = StartupTests.OpenFreePage();
 		FingerPainting fp = scene.fingerPainting;
 		Renderer quad = fp.backgroundQuad.GetComponent<Renderer>();
 		Transform swatch = fp.backgrounds.transform;
@@ -118,7 +107,7 @@ public class StickersTests
 	[Fact]
 	public void StickersArePlacedOutlinedFollowedAndDeleted()
 	{
-		SceneBuilder scene = OpenPage();
+		SceneBuilder scene = StartupTests.OpenFreePage();
 		GeometryStickerManagerCS manager = scene.stickers;
 		Program.Perform("click StickerTool");
 		Program.Perform("click StickerSwatch/#0");
@@ -156,7 +145,7 @@ public class StickersTests
 	[Fact]
 	public void StickerRulesSortOrderPinchClampTwistAndDragOffset()
 	{
-		SceneBuilder scene = OpenPage();
+		SceneBuilder scene = StartupTests.OpenFreePage();
 		GeometryStickerManagerCS manager = scene.stickers;
 		Program.Perform("click StickerTool");
 		foreach (string i in new[] { "0", "1", "3" }) {
@@ -199,7 +188,7 @@ public class StickersTests
 	[Fact]
 	public void RevealModelIsSpawnedOnlyForPicturesThatEnableIt()
 	{
-		SceneBuilder scene = OpenPage();
+		SceneBuilder scene = StartupTests.OpenFreePage();
 		FingerPainting fp = scene.fingerPainting;
 		GameObject model = fp.spawned3DModel;
 		Camera camera = fp.spawnedCamera;
