@@ -17,8 +17,6 @@ namespace UnityEngine
 		public string tag { get { return go.tag; } set { go.tag = value; } }
 
 		public T GetComponent<T>() { return go.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return go.GetComponent(type); }
-		public T[] GetComponents<T>() { return go.GetComponents<T>(); }
 		public T GetComponentInChildren<T>() { return go.GetComponentInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>() { return go.GetComponentsInChildren<T>(false); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) { return go.GetComponentsInChildren<T>(includeInactive); }
@@ -27,7 +25,6 @@ namespace UnityEngine
 		public void SendMessage(string methodName) { go.Send(methodName, null, false, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string methodName, object value) { go.Send(methodName, value, true, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string methodName, SendMessageOptions options) { go.Send(methodName, null, false, options); }
-		public void SendMessage(string methodName, object value, SendMessageOptions options) { go.Send(methodName, value, true, options); }
 	}
 
 	public class Behaviour : Component
@@ -48,8 +45,6 @@ namespace UnityEngine
 		public Coroutine StartCoroutine(string methodName) { return StartNamed(methodName, null, false); }
 		public Coroutine StartCoroutine(string methodName, object value) { return StartNamed(methodName, value, true); }
 		public void StopCoroutine(string methodName) { Host.StopCoroutines(this, co => co.method == methodName); }
-		public void StopCoroutine(IEnumerator routine) { Host.StopCoroutines(this, co => co.routine == routine); }
-		public void Invoke(string methodName, float time) { Host.Invoke(this, methodName, time); }
 		public static void print(object message) { Debug.Log(message); }
 
 		Coroutine StartNamed(string methodName, object value, bool hasValue)

@@ -36,7 +36,6 @@ namespace UnityEngine
 	{
 		internal bool done;
 		internal AsyncOperation(bool done) { this.done = done; }
-		public bool isDone { get { return done; } }
 		bool IEngineWait.KeepWaiting { get { return !done; } }
 	}
 }

@@ -21,7 +21,6 @@ namespace UnityEngine
 			Attach(t);
 			Host.objects.Add(this);
 		}
-		public GameObject(string name, params Type[] components) : this(name) { foreach (Type c in components) AddComponent(c); }
 
 		public Transform transform { get { return t; } }
 		public GameObject gameObject { get { return this; } }

@@ -13,10 +13,6 @@ namespace UnityEngine
 		public float yMin { get { return y; } set { height += y - value; y = value; } }
 		public float xMax { get { return x + width; } set { width = value - x; } }
 		public float yMax { get { return y + height; } set { height = value - y; } }
-		public Vector2 center { get { return new Vector2(x + width / 2f, y + height / 2f); } }
-		public Vector2 size { get { return new Vector2(width, height); } }
-		public bool Contains(Vector2 p) { return p.x >= xMin && p.x < xMax && p.y >= yMin && p.y < yMax; }
-		public bool Contains(Vector3 p) { return Contains((Vector2)p); }
 		public override string ToString() { return "(x:" + x + ", y:" + y + ", width:" + width + ", height:" + height + ")"; }
 	}
 
@@ -34,12 +30,6 @@ namespace UnityEngine
 
 		public void SetMinMax(Vector3 min, Vector3 max) { e = (max - min) * 0.5f; c = min + e; }
 		public void Encapsulate(Vector3 p) { SetMinMax(Vector3.Min(min, p), Vector3.Max(max, p)); }
-		public void Encapsulate(Bounds b) { Encapsulate(b.min); Encapsulate(b.max); }
-		public bool Contains(Vector3 p)
-		{
-			Vector3 lo = min, hi = max;
-			return p.x >= lo.x && p.x <= hi.x && p.y >= lo.y && p.y <= hi.y && p.z >= lo.z && p.z <= hi.z;
-		}
 		public override string ToString() { return "Center: " + c + ", Extents: " + e; }
 	}
 
@@ -60,17 +50,8 @@ namespace UnityEngine
 		float d;
 
 		public Plane(Vector3 inNormal, Vector3 inPoint) { n = inNormal.normalized; d = -Vector3.Dot(n, inPoint); }
-		public Plane(Vector3 inNormal, float d) { n = inNormal.normalized; this.d = d; }
 
 		public Vector3 normal { get { return n; } set { n = value; } }
-		public float distance { get { return d; } set { d = value; } }
 		public float GetDistanceToPoint(Vector3 point) { return Vector3.Dot(n, point) + d; }
-		public bool Raycast(Ray ray, out float enter)
-		{
-			float v = Vector3.Dot(ray.direction, n), a = -Vector3.Dot(ray.origin, n) - d;
-			if (Mathf.Abs(v) < 1e-8f) { enter = 0f; return false; }
-			enter = a / v;
-			return enter > 0f;
-		}
 	}
 }

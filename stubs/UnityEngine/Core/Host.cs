@@ -48,8 +48,6 @@ namespace UnityEngine
 		static readonly List<Component> pendingStart = new List<Component>();
 		static readonly List<Coroutine> coroutines = new List<Coroutine>();
 		static readonly List<KeyValuePair<Object, float>> pendingDestroy = new List<KeyValuePair<Object, float>>();
-		class Invocation { public MonoBehaviour target; public string method; public float at; public int frame; }
-		static readonly List<Invocation> invokes = new List<Invocation>();
 
 		// Everything goes at once (no messages); time, input and recordings start again; PlayerPrefs are read from the file.
 		public static void Reset()
@@ -58,7 +56,7 @@ namespace UnityEngine
 				go.destroyed = true;
 				foreach (Component c in go.components) c.destroyed = true;
 			}
-			objects.Clear(); pendingStart.Clear(); pendingDestroy.Clear(); invokes.Clear();
+			objects.Clear(); pendingStart.Clear(); pendingDestroy.Clear();
 			foreach (Coroutine co in coroutines) co.stopped = true;
 			coroutines.Clear();
 			Time.Clear();
@@ -95,12 +93,6 @@ namespace UnityEngine
 			if (BeforeUpdate != null) BeforeUpdate();
 			Broadcast(Messages.Update);
 			Resume(false);
-			foreach (Invocation i in invokes.ToArray())
-				if (i.frame < Time.frames && Time.t >= i.at - 1e-5f) {
-					invokes.Remove(i);
-					MethodInfo m = i.target ? Messages.Find(i.target.GetType(), i.method, null, false) : null;
-					if (m != null) Call(i.target, m, null);
-				}
 			Broadcast(Messages.LateUpdate);
 			Broadcast(Messages.OnGUI);
 			Resume(true);
@@ -287,11 +279,6 @@ namespace UnityEngine
 				else ready = true;
 				if (ready) Advance(co);
 			}
-		}
-
-		internal static void Invoke(MonoBehaviour target, string method, float time)
-		{
-			invokes.Add(new Invocation { target = target, method = method, at = Time.t + time, frame = Time.frames });
 		}
 	}
 }

@@ -54,13 +54,6 @@ namespace UnityEngine
 
 		public void Pause() { playing = false; }
 		public void Stop() { playing = false; }
-
-		public Color[] GetPixels()
-		{
-			Color[] r = new Color[w * h];
-			for (int i = 0; i < r.Length; i++) r[i] = Texel(i % w, i / w);
-			return r;
-		}
 	}
 
 	// Every construction and call is recorded in Host.AndroidCalls; calls return default values or stand-in objects.

@@ -8,7 +8,6 @@ namespace UnityEngine
 		public float distance { get; internal set; }
 		public int triangleIndex { get; internal set; }
 		public Vector3 barycentricCoordinate { get; internal set; }
-		public Transform transform { get { return collider != null ? collider.transform : null; } }
 	}
 
 	public class Collision { }

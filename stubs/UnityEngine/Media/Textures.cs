@@ -84,13 +84,6 @@ namespace UnityEngine
 		public Color GetPixel(int x, int y) { return Texel(Wrap(x, w), Wrap(y, h)); }
 		public void SetPixel(int x, int y, Color color) { Pixels[Wrap(y, h) * w + Wrap(x, w)] = color; }
 
-		public Color[] GetPixels()
-		{
-			Color[] r = new Color[w * h];
-			for (int i = 0; i < r.Length; i++) r[i] = Texel(i % w, i / w);
-			return r;
-		}
-
 		public void SetPixels(Color[] colors)
 		{
 			if (colors == null || colors.Length < w * h) throw new ArgumentException("Array size must be at least width*height");
