@@ -243,8 +243,6 @@ public partial class SceneBuilder
 	void BuildStylus()
 	{
 		GameObject toolBar = paintingPanel.transform.Find("ToolBar").gameObject;
-		UISlider size = Child(toolBar, "BrushSizeSlider").AddComponent<UISlider>();
-		size.value = 0.5f;
 		ButtonSetBrushSize eraser = BrushButton(toolBar, "Eraser", 1);
 		eraser.Brush.isEraser = true;
 		GameObject magic = Child(toolBar, "MagicBrushes");
@@ -254,7 +252,6 @@ public partial class SceneBuilder
 
 		// The plug-in's messages arrive at the "Stylus" object.
 		stylus = Root("Stylus").AddComponent<StylusInput>();
-		stylus.brushSizeSlider = size;
 		stylus.tools = new[] { fingerPainting.defaultBrushButton.transform, fingerPainting.glueTrailBrush.transform, fingerPainting.magicPaintingButton.transform };
 		foreach (Transform tool in stylus.tools) {
 			tool.gameObject.AddComponent<StylusToolSelection>();

@@ -202,6 +202,8 @@ public partial class SceneBuilder
 		Child(sizes, "Dot").AddComponent<UISprite>().gameObject.AddComponent<UpdateColourToCurrentColour>();
 		brushSizeSlider = Child(panel, "SizeSlider").AddComponent<UISlider>();
 		brushSizeSlider.onChange.Add(new EventDelegate(fingerPainting, "ModifyCurrentBrushSizeScale"));
+		// The stylus's thickness commands move the same slider.
+		stylus.brushSizeSlider = brushSizeSlider;
 	}
 
 	/// <summary>

@@ -309,10 +309,12 @@ public class MenusTests
 		Assert.Contains("new com.android_stylus.StylusHandler()", Host.AndroidCalls);
 		Assert.Equal(0, NativeRecords.StylusListenerStarts);
 		Do("click BlankCanvas", "wait 1");
-		GameObject.Find("Stylus").SendMessage("StylusInputReceived", "1:0");
+		// Thickness moves the brush size slider, by a quarter a press, and so the brush size scale.
+		GameObject.Find("Stylus").SendMessage("StylusInputReceived", "2:1");
+		Assert.Equal(0.5f, scene.stylus.brushSizeSlider.value);
+		Assert.Equal(0.5f, scene.fingerPainting.currentBrushSizeScale);
+		scene.stylus.StylusInputReceived("1:0");
 		Assert.Equal(0.75f, scene.stylus.brushSizeSlider.value);
-		scene.stylus.StylusInputReceived("2:1");
-		Assert.Equal(0.25f, scene.stylus.brushSizeSlider.value);
 		scene.stylus.StylusInputReceived("3:0");
 		Assert.Same(scene.fingerPainting.glueTrailBrush.Brush, scene.fingerPainting.currentActiveBrush);
 		Assert.Same(scene.fingerPainting.glueTrailBrush.transform, scene.stylus.currentTool);
@@ -337,6 +339,7 @@ public class MenusTests
 		Assert.Equal(1f, scene.stylus.brushSizeSlider.value);
 		Do("key F", "key X");
 		Assert.Equal(0f, scene.stylus.brushSizeSlider.value);
+		Assert.Equal(0.2f, scene.fingerPainting.currentBrushSizeScale);
 		Assert.Same(scene.fingerPainting.glueTrailBrush.transform, scene.stylus.currentTool);
 		Do("key N");
 		Assert.True(scene.fingerPainting.currentActiveBrush.isEraser);
