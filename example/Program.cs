@@ -113,7 +113,7 @@ public static class Program
 	/// One user action, as the engine would deliver it:
 	/// wait S | click NAME | tap X Y | drag X1 Y1 X2 Y2 | pinch X Y D1 D2 | pan X1 Y1 X2 Y2 | twist X Y D A1 A2 |
 	/// uidrag NAME DX DY | slide NAME VALUE | key KEYCODE | answer BUTTON | pick FILE | gui TEXT |
-	/// network on|off | labels NAME | show NAME | files | release BUTTON | send NAME METHOD TEXT
+	/// network on|off | labels NAME | show NAME | files | release BUTTON | send Stylus StylusInputReceived TEXT
 	/// </summary>
 	public static void Perform(string action)
 	{
@@ -219,8 +219,10 @@ public static class Program
 			Host.Step();
 			break;
 		case "send":
-			target = Named(w[1]);
-			if (target != null) {
+			// Only the stylus plug-in sends messages, and only StylusInputReceived to the Stylus object.
+			if (w[1] != "Stylus" || w[2] != "StylusInputReceived") {
+				Console.WriteLine("No plug-in sends " + w[2] + " to " + w[1]);
+			} else if ((target = Named(w[1])) != null) {
 				target.SendMessage(w[2], w[3]);
 			}
 			Host.Step();

@@ -25,9 +25,9 @@ public partial class SceneBuilder
 		paintingLoader = Child(uiRoot, "PaintingPanelLoader").AddComponent<LoadPaintingPanel>();
 		paintingLoader.paintingPanelCreativity = paintingPanel.gameObject;
 		paintingLoader.creativityFingerpainting = fingerPainting;
-		// A button on the painting panel that turns to the group's second page.
+		// A button on the painting panel that opens the group's first page, the free one, afresh.
 		SetFingerPaintingPicture nextPicture = Child(paintingPanel.gameObject, "NextPicture").AddComponent<SetFingerPaintingPicture>();
-		nextPicture.pictureId = new ColouringManager.PictureId(PropertyGroup, "02");
+		nextPicture.pictureId = new ColouringManager.PictureId(PropertyGroup, "01");
 		nextPicture.fingerPainting = fingerPainting;
 
 		BuildTitle();

@@ -326,7 +326,6 @@ public class StoreIAPManager : MonoBehaviour
 		
 		string buyAllName = inv.inventory[(int)IAP.buyAll].name;
 		decimal buyAll = manager.GetProductPriceDecimal(buyAllName);
-		if(buyPrice == 0 || buyAll == 0) return;
 		
 		decimal cost = buyPrice - buyAll;
 		

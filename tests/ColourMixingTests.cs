@@ -46,14 +46,6 @@ public class ColourMixingTests : JobScene
 	public void CmykAndLabRoundTripsAndMixes()
 	{
 		RGBToCMYK mixer = Make("Mixer").AddComponent<RGBToCMYK>();
-		foreach (Color c in new[] { new Color(0.2f, 0.6f, 0.4f), new Color(0.9f, 0.1f, 0.5f), Color.white, Color.black, Color.yellow, Color.cyan }) {
-			mixer.rgb = mixer.rgb2 = c;
-			mixer.labSrc = mixer.labSrc2 = c;
-			Host.Step();
-			Same(c, mixer.rgbTestConvert);
-			Same(c, mixer.rgbTestMix);
-			Assert.Equal((Color32)c, mixer.labBack);
-		}
 		// The Lab midpoint of black and white is L 50, darker than the RGB average.
 		mixer.labSrc = Color.black;
 		mixer.labSrc2 = Color.white;

@@ -75,10 +75,12 @@ public class PagesTests
 		Assert.Equal(new[] { "TitleScreenThumbnail_TN_wide.jpg", "TitleScreenThumbnail_TN_tall.jpg", "TitleScreenThumbnail_TN_square.jpg" }, shown);
 		Assert.Equal(new[] { 100, 400, 200 }, new[] { 0, 1, 2 }.Select(i => drawer.GetChild(i).GetComponent<UITexture>().height).ToArray());
 
-		// A newly saved picture rebuilds the drawer.
-		SaveThumbnail("TN_newest.jpg", 10, 10, now);
-		typeof(FingerPainting).GetMethod("OnNewPictureSaved", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(scene.fingerPainting, null);
-		Assert.Equal("TitleScreenThumbnail_TN_newest.jpg", drawer.GetChild(0).GetComponent<UITexture>().material.mainTexture.name);
+		// A newly saved picture rebuilds the drawer, newest first.
+		foreach (string action in new[] { "click Cruise01", "wait 1", "click LineArtGrid/#0", "wait 1", "drag 200 600 500 700", "click DoneButton", "click Yes", "wait 1" }) {
+			Program.Perform(action);
+		}
+		Assert.StartsWith("TitleScreenThumbnail_TN_Cruise01_01_", drawer.GetChild(0).GetComponent<UITexture>().material.mainTexture.name);
+		Assert.Equal("TitleScreenThumbnail_TN_wide.jpg", drawer.GetChild(1).GetComponent<UITexture>().material.mainTexture.name);
 	}
 
 	[Fact]
@@ -123,10 +125,11 @@ public class PagesTests
 		Assert.Equal(-1, scene.fingerPainting.backgroundIndex);
 		Assert.DoesNotContain(Host.Log, line => line.StartsWith("Error:"));
 
-		// The painting panel's picture button turns to its page.
+		// The painting panel's picture button opens its free page afresh, under a new file name.
+		string firstFileName = scene.fingerPainting.savedFileName;
 		Program.Perform("click NextPicture");
-		Assert.Equal("Cruise01_02", scene.fingerPainting.pictureId.ToString());
-		Assert.Equal("Cruise01_02_lineartAA", scene.fingerPainting.lineOverlayQuad.GetComponent<Renderer>().material.mainTexture.name);
+		Assert.Equal("Cruise01_01", scene.fingerPainting.pictureId.ToString());
+		Assert.NotEqual(firstFileName, scene.fingerPainting.savedFileName);
 	}
 
 	[Fact]

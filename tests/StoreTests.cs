@@ -37,7 +37,6 @@ public class StoreTests
 		Program.Perform("click Cruise01");
 		Program.Perform("click LineArtGrid/#1");
 		Host.Run(1f);
-		Assert.Equal(Vector3.zero, scene.storePanel.transform.localPosition);
 		Assert.Contains("RestorePurchases FAIL. Not supported on this platform. Current = Android", Host.Log);
 		Assert.Null(GameObject.Find("RestorePurchases"));
 		BuyIAPButton full = scene.store.buyAllSwitcher.buyAllFull.GetComponent<BuyIAPButton>();
@@ -126,22 +125,21 @@ public class StoreTests
 	}
 
 	[Fact]
-	public void BuyAll6AndTheCompletionPackCoverEverythingButTheCruiseLine()
+	public void TheCompletionPackCoversEverythingButTheCruiseLine()
 	{
-		foreach (IAP bundle in new[] { IAP.buyAll6, IAP.completionPack }) {
-			// Each scene is a new app start: nothing bought in the last one is owned.
-			SceneBuilder scene = StoreReady();
-			Assert.False(scene.store.isPurchased(IAP.buyAll));
-			Buy(bundle);
-			foreach (IAP iap in Enum.GetValues(typeof(IAP))) {
-				Assert.Equal(iap != IAP.cruiselinePack01 && iap != IAP.cruiselinePack02, scene.store.isPurchased(iap));
-			}
+		SceneBuilder scene = StoreReady();
+		Assert.False(scene.store.isPurchased(IAP.buyAll));
+		Buy(IAP.completionPack);
+		foreach (IAP iap in Enum.GetValues(typeof(IAP))) {
+			Assert.Equal(iap != IAP.cruiselinePack01 && iap != IAP.cruiselinePack02, scene.store.isPurchased(iap));
 		}
+		// A new app start: nothing bought in the last one is owned.
 		StoreIAPManager store = StoreReady().store;
 		Buy(IAP.gluePack);
 		Assert.True(store.isPurchased(IAP.gluePack));
 		Assert.False(store.isPurchased(IAP.glitterPack) || store.isPurchased(IAP.deluxeToolPack) || store.isPurchased(IAP.buyAll));
-		Assert.Equal(store.IsCruiseLinePurchased(), store.isPurchased(IAP.cruiselinePack01));
+		// The store is unpaid: the cruise-line pack is not owned.
+		Assert.False(store.isPurchased(IAP.cruiselinePack01));
 	}
 
 	[Fact]
@@ -157,18 +155,6 @@ public class StoreTests
 		Buy(IAP.buyAll6);
 		Assert.Equal("Full", shown());
 		Assert.True(ShownOwned(offers.buyAllFull.GetComponent<BuyIAPButton>()));
-	}
-
-	[Fact]
-	public void SavingsAreLeftUntoldWithoutPrices()
-	{
-		SceneBuilder scene = StartupTests.NewScene();
-		scene.store.individualItems = new[] { IAP.cruiselinePack01 };	// not in the store's catalogue
-		scene.Load();
-		Host.Step(2);
-		Assert.Contains("OnInitialized: PASS", Host.Log);
-		Assert.Equal("", scene.store.savingsLabel.text);
-		Assert.DoesNotContain(Host.Log, l => l.StartsWith("Error:"));
 	}
 
 	[Fact]

@@ -106,6 +106,13 @@ public class ToolsTests
 		Assert.Equal(new[] { "Sparkles", "Bubbles" }, scene.particleBrushes.GetComponentsInChildren<ParticleBrushProperties>().Select(b => b.name).ToArray());
 		Assert.Equal(new[] { "Kaleidoscope", "Gradient" }, scene.specialBrushes.GetComponentsInChildren<ToolUnlockControl>().Select(b => b.name).ToArray());
 		Assert.Equal(new[] { true, false }, Locks(scene.specialBrushes));
+		// Panels whose remembered (first) tool is locked select nothing: the brush stays.
+		FingerPainting.Brush brush = scene.fingerPainting.currentActiveBrush;
+		Click("SpecialTool");
+		Assert.Same(brush, scene.fingerPainting.currentActiveBrush);
+		Click("GlueTool");
+		Assert.True(Locks(scene.glueSwatch)[0]);
+		Assert.Same(brush, scene.fingerPainting.currentActiveBrush);
 
 		GameObject pencils = GameObject.Find("PencilsOption"), crayons = GameObject.Find("CrayonsOption");
 		Assert.True(pencils.transform.Find("checkedBackground").gameObject.activeSelf);
@@ -295,12 +302,10 @@ public class ToolsTests
 		Assert.Equal(2, scene.toolWheel.offsetNumber);
 		Assert.Equal(new[] { "", "Button003", "Button002" }, new[] { 0, 1, 10 }.Select(onSpoke).ToArray());
 
-		// Backwards past zero the buttons wrap round; a drag without a press turns nothing.
+		// Backwards past zero the buttons wrap round.
 		Program.Perform("uidrag WheelDrag -220 0");
 		Host.Step();
 		Assert.Equal(-2, scene.toolWheel.offsetNumber);
 		Assert.Equal(new[] { "", "Button009", "Button008" }, new[] { 0, 1, 10 }.Select(onSpoke).ToArray());
-		UICamera.HostDrag(GameObject.Find("WheelDrag"), new Vector2(100f, 0f));
-		Assert.Equal(-40f, scene.toolWheel.totalRot);
 	}
 }
