@@ -40,7 +40,7 @@ public static class Program
 
 	/// <summary>
 	/// What the user would hear and see since the last report, and what the app asked of the device:
-	/// sounds, alerts, web pages, Java calls, movies, review prompts, levels, quitting and the panels shown.
+	/// sounds, alerts, web pages, Java calls, movies, printed files, review prompts, levels, quitting and the panels shown.
 	/// </summary>
 	static void Report()
 	{
@@ -53,6 +53,7 @@ public static class Program
 		Report("url", Host.OpenedUrls, u => u);
 		Report("android", Host.AndroidCalls, c => c);
 		Report("movie", Host.Movies, m => m);
+		Report("print", NativeRecords.PrintedFiles, f => f);
 		Report("review", EtceteraAndroid.ReviewPrompts, r => r);
 		Report("level", Host.LevelRequests, l => l);
 		Report("quit", Host.QuitRequested ? new[] { "" } : new string[0], q => "the app quits");

@@ -11,8 +11,9 @@ public partial class SceneBuilder
 	public SceneManager rooms;
 
 	/// <summary>
-	/// The canvas, a 10 x 10 plane facing the UI camera, is made for a 4:3 screen: 1024 UI pixels
-	/// wide, in the stroke layers' aspect. FingerPaintingCanvasPosition fits it to the screen.
+	/// The canvas, a quad in the XY plane facing the UI camera, scaled to its size, is made for a 4:3
+	/// screen: 1024 UI pixels wide, in the stroke layers' aspect. FingerPaintingCanvasPosition fits it
+	/// to the screen.
 	/// </summary>
 	public const float CanvasWidth = 1024f, CanvasHeight = 1024f * 1366f / 768f;
 
@@ -20,15 +21,13 @@ public partial class SceneBuilder
 	{
 		GameObject panel = paintingPanel.gameObject;
 		GameObject canvas = fingerPainting.gameObject;
-		canvas.transform.localRotation = Quaternion.Euler(-90f, 0f, 0f);
-		canvas.transform.localScale = new Vector3(CanvasWidth / 10f, 1f, CanvasHeight / 10f);
-		canvas.AddComponent<MeshFilter>().sharedMesh = Quad(10f, true);
+		canvas.transform.localScale = new Vector3(CanvasWidth, CanvasHeight, 1f);
+		canvas.AddComponent<MeshFilter>().sharedMesh = Quad(1f);
 		canvas.GetComponent<MeshCollider>().sharedMesh = canvas.GetComponent<MeshFilter>().sharedMesh;
 
 		// The stroke space: y from -1 to 1 over the canvas height, x over the width in the same units.
 		Transform uvSpace = Child(canvas, "UVSpace").transform;
-		uvSpace.localRotation = Quaternion.Euler(90f, 0f, 0f);
-		uvSpace.localScale = new Vector3(5f * CanvasHeight / CanvasWidth, 5f, 1f);
+		uvSpace.localScale = new Vector3(0.5f * CanvasHeight / CanvasWidth, 0.5f, 1f);
 		fingerPainting.paintingUVSpaceTransform = uvSpace;
 
 		fingerPainting.backgroundQuad = Quad(panel, "BackgroundQuad");
@@ -124,21 +123,19 @@ public partial class SceneBuilder
 	Transform Quad(GameObject parent, string name)
 	{
 		GameObject go = Child(parent, name);
-		go.AddComponent<MeshFilter>().sharedMesh = Quad(1f, false);
+		go.AddComponent<MeshFilter>().sharedMesh = Quad(1f);
 		go.AddComponent<MeshRenderer>().sharedMaterial = new Material(Shader.Find("Unlit/Texture"));
 		return go.transform;
 	}
 
 	/// <summary>
-	/// A square of the given size, in the XY plane, or in the XZ plane like the engine's plane mesh.
+	/// A square of the given size in the XY plane.
 	/// </summary>
-	static Mesh Quad(float size, bool plane)
+	static Mesh Quad(float size)
 	{
 		float h = size / 2f;
 		Mesh mesh = new Mesh();
-		mesh.vertices = plane
-			? new Vector3[] { new Vector3(-h, 0, -h), new Vector3(h, 0, -h), new Vector3(h, 0, h), new Vector3(-h, 0, h) }
-			: new Vector3[] { new Vector3(-h, -h, 0), new Vector3(h, -h, 0), new Vector3(h, h, 0), new Vector3(-h, h, 0) };
+		mesh.vertices = new Vector3[] { new Vector3(-h, -h, 0), new Vector3(h, -h, 0), new Vector3(h, h, 0), new Vector3(-h, h, 0) };
 		mesh.uv = new Vector2[] { new Vector2(0, 0), new Vector2(1, 0), new Vector2(1, 1), new Vector2(0, 1) };
 		mesh.triangles = new int[] { 0, 2, 1, 0, 3, 2 };
 		return mesh;

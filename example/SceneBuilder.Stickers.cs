@@ -71,7 +71,7 @@ public partial class SceneBuilder
 		// The free page's reveal model: a plane far from the UI, seen by its "uvCamera" node.
 		GameObject model = Child(prefabs, "RevealPlane");
 		model.transform.localPosition = new Vector3(1000f, 0f, 0f);
-		Mesh plane = Quad(RevealWidth, false);
+		Mesh plane = Quad(RevealWidth);
 		plane.normals = new Vector3[] { Vector3.back, Vector3.back, Vector3.back, Vector3.back };
 		model.AddComponent<MeshFilter>().sharedMesh = plane;
 		model.AddComponent<MeshRenderer>();

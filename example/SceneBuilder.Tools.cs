@@ -302,7 +302,10 @@ public partial class SceneBuilder
 		glueSwatch.numberForFree = 2;
 		button = SwatchButton("GlueButton", 27, true);
 		button.validUnlocks = new IAP[] { IAP.gluePack };
-		Brush(button, "Glue").dynamicBrushType = FingerPainting.DynamicBrushType.GluePaint;
+		FingerPainting.Brush glue = Brush(button, "Glue");
+		glue.dynamicBrushType = FingerPainting.DynamicBrushType.GluePaint;
+		// Its trail becomes glitter, as with the tool bar's glitter glue brush.
+		glue.sprinkleParticlesPrefab = prefabs.transform.Find("GlitterParticles").GetComponent<ParticlePlayground.PlaygroundParticlesC>();
 		glueSwatch.setGlueButtonPrefab = button.gameObject;
 		glueSwatch.commonTextures = Textures("GlueGold", "GlueSilver", "GlueRainbow");
 		CreateGlueSwatch.CategoryGlue shipGlue = new CreateGlueSwatch.CategoryGlue(), snowGlue = new CreateGlueSwatch.CategoryGlue();
@@ -318,6 +321,13 @@ public partial class SceneBuilder
 		stickerSwatch = Stickers(Swatch(Selection.sticker, "StickerSwatch", true), button.gameObject);
 		messageSwatch = Stickers(Swatch(Selection.messages, "MessageSwatch", false), button.gameObject);
 
+		// The letter panel's own brush, its first button: opening the panel selects it, and the
+		// letters put their texture on it.
+		GameObject letterBrush = Child(ToolPanel(Selection.lettersnumbers), "LetterBrush");
+		letterBrush.AddComponent<BoxCollider>();
+		letterBrush.AddComponent<UIToggle>().group = 32;
+		letterBrush.AddComponent<ButtonSetBrushSize>().Brush = NewBrush("Letter");
+		letterBrush.AddComponent<SaveAutoSelection>();
 		letterWheel = SpokedWheel(Selection.lettersnumbers, "LetterWheel", new[] { "A", "B", "Z" });
 		letterWheel.typeToCreate = CreateSpokedWheelButtons.TypeToCreate.Stickers;
 		letterWheel.patternTextures = Array.ConvertAll(letterWheel.spriteNames, s => new Texture2D(8, 8) { name = "Letter" + s });
@@ -487,19 +497,5 @@ public partial class SceneBuilder
 		GameObject go = Child(prefabs, name);
 		go.layer = nguiLayer;
 		return go;
-	}
-}
-
-/// <summary>
-/// Stands in for the colour picker that the swatch's add button opens (not among the app's
-/// scripts): a click adds the colour the picker would give, as a custom colour.
-/// </summary>
-public class PickCustomColour : MonoBehaviour
-{
-	public Color colour;
-
-	void OnClick()
-	{
-		NGUITools.FindInParents<CreateColourSwatch>(gameObject).NewColour(colour, true);
 	}
 }

@@ -1278,11 +1278,11 @@ public partial class FingerPainting : MonoBehaviour
 		Debug.Log("Adding points around: " + uvCoord);
 		Matrix4x4 moveFromCenterToZero;
 		moveFromCenterToZero = Matrix4x4.identity;
-		moveFromCenterToZero.SetTRS(new Vector3(-0.5f, -0.5f, 0f), Quaternion.identity, Vector3.one);
+		moveFromCenterToZero.SetTRS(Vector3.zero, Quaternion.identity, Vector3.one);
 
         Matrix4x4 moveFromZeroBackToCenter;
 		moveFromZeroBackToCenter = Matrix4x4.identity;
-		moveFromZeroBackToCenter.SetTRS(new Vector3(0.5f, 0.5f, 0f), Quaternion.identity, Vector3.one);
+		moveFromZeroBackToCenter.SetTRS(Vector3.zero, Quaternion.identity, Vector3.one);
 
 		// for loop from 1 because current touch position is a point.
         for (int i = 1; i < numberOfStrokesInCircle; i++) {
@@ -1299,8 +1299,9 @@ public partial class FingerPainting : MonoBehaviour
 			Matrix4x4 localRotationMat = Matrix4x4.identity;
 			localRotationMat.SetTRS(Vector3.zero, newRot, Vector3.one);
 
-			// Matrices apply right to left: move the centre (0.5, 0.5) to the origin, rotate, then
-			// move back. For example, (0.75, 0.5) rotated by 36 degrees lands near (0.70, 0.65).
+			// Matrices apply right to left: move the centre to the origin, rotate, then move back. The
+			// stroke space has the picture's centre at (0, 0), so (0.25, 0) rotated by 36 degrees lands
+			// near (0.20, 0.15).
 			Matrix4x4 finalMatrix = moveFromZeroBackToCenter * localRotationMat * moveFromCenterToZero;
 
 			Vector3 posFromMatrix = finalMatrix.MultiplyPoint3x4(startPos);

@@ -85,7 +85,6 @@ public class SecondaryPanelManager : MonoBehaviour {
 			} else if (i == prevActivePanel) {
 				//If a panel was already active, then play the closing animation
 				TweenPosition prevTween = secondaryPanels[prevActivePanel].GetComponent<TweenPosition>();
-				prevTween.ResetToBeginning();
 				prevTween.PlayReverse();
 				NGUITools.PlaySound(closeSecondaryPanelClip);
 			}

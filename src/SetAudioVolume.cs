@@ -16,14 +16,14 @@ public class SetAudioVolume : MonoBehaviour {
 	
 		//this code takes the SFX var value and writes is to the specific UI sound var which any
 		//UI feedback sounds should work off of
-		int temp = PlayerPrefs.GetInt("SFXEnabled", 1);
+		float temp = PlayerPrefs.GetFloat("soundVolume", 1f);
 		float finalValue = temp;
 		finalValue = Mathf.Clamp(finalValue, 0f, 1f);
 		NGUITools.soundVolume = finalValue;
 		
 		
 		//this code sorts out the music volume
-		temp = PlayerPrefs.GetInt("MusicEnabled", 1);
+		temp = PlayerPrefs.GetFloat("musicVolume", 1f);
 		finalValue = temp;
 		finalValue = Mathf.Clamp(finalValue, 0f, 1f);
 		

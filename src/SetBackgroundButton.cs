@@ -22,6 +22,8 @@ public class SetBackgroundButton : MonoBehaviour
 		FingerPainting.instance.SetCanvasBackgroundTexture(loadedTex);
 
 		FingerPainting.instance.backgroundIndex = backgroundIndex;
+		// A swatch background replaces any photo, so the save keeps the index and no photo.
+		FingerPainting.instance.customBackground = false;
 		// Resets any scale or rotation left from the previous background.
 		FingerPainting.instance.backgroundQuad.localScale = Vector3.one;
 		FingerPainting.instance.backgroundQuad.localRotation = Quaternion.identity;

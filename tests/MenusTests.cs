@@ -53,12 +53,10 @@ public class MenusTests
 		Do("click MusicButton");
 		Assert.True(music.mute);
 
-		// The popup takes the volumes from its own keys, so its chime is silent; then its checkboxes rule.
-		PlayerPrefs.SetInt("MusicEnabled", 0);
-		PlayerPrefs.SetInt("SFXEnabled", 0);
+		// The popup takes the saved volumes, so with the sound saved off its chime is silent; then its checkboxes rule.
 		UICamera.HostClick(GameObject.Find("VolumeButton"));
 		Assert.Equal(0f, NGUITools.soundVolume);
-		Assert.Equal(0f, music.volume);
+		Assert.Equal(PlayerPrefs.GetFloat("musicVolume", 1f) * SetAudioVolume.globalMusicVolumeModifier, music.volume);
 		Assert.Equal(0, Played("PopupChime"));
 		Host.Step();
 		Assert.Equal(1f, NGUITools.soundVolume);

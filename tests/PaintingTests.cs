@@ -118,12 +118,12 @@ public class PaintingTests
 		StartupTests.OpenFreePage();
 		Program.Perform("tap 300 1000");
 		Assert.Equal(1, Quads(Newest()));
-		// Symmetry: the touched point and nine copies turned in steps of 36 degrees about (0.5, 0.5).
+		// Symmetry: the touched point and nine copies turned in steps of 36 degrees about the picture's centre (0, 0).
 		Program.Perform("click Symmetry");
 		Program.Perform("tap 300 1000");
 		BrushStroke mirrored = Newest();
 		Assert.Equal(10, Quads(mirrored));
-		Vector2 centre = new Vector2(0.5f, 0.5f);
+		Vector2 centre = Vector2.zero;
 		float radius = Vector2.Distance(UV(300, 1000), centre);
 		for (int i = 0; i < 10; i++) {
 			Assert.Equal(radius, Vector2.Distance(Centre(mirrored, i), centre), 4);

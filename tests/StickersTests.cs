@@ -85,6 +85,9 @@ public class StickersTests
 		Assert.True(fp.customBackground);
 		Assert.Same(fp.backgroundRenderTexture, fp.GetComponent<Renderer>().material.GetTexture("_BackgroundTex"));
 		Assert.False(scene.cameraClose.gameObject.activeSelf);
+		// A swatch background then replaces the photo, which is not saved with the picture.
+		Program.Perform("click BackgroundSwatch/#1");
+		Assert.False(fp.customBackground);
 		Program.Perform("click CameraTool");
 		Host.Run(0.5f);
 		WebCamTexture camera = (WebCamTexture)quad.material.mainTexture;
@@ -101,6 +104,9 @@ public class StickersTests
 		Program.Perform("pick " + picked);
 		Assert.Equal(16, quad.material.mainTexture.width);
 		Assert.Equal(8, quad.material.mainTexture.height);
+		// The quad keeps the photo's aspect on the canvas: its width over height times the canvas' height over width.
+		Assert.Equal(2f * SceneBuilder.CanvasHeight / SceneBuilder.CanvasWidth, fp.backgroundQuad.localScale.x, 4);
+		Assert.Equal(1f, fp.backgroundQuad.localScale.y);
 		AssertNoErrors();
 	}
 

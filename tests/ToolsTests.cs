@@ -69,6 +69,7 @@ public class ToolsTests
 		// The next tool closes the panel, lowers the last tool and logs its time; the pattern panel
 		// selects its remembered (first) pattern, and a second pattern releases the first one's.
 		Click("PatternTool");
+		Assert.InRange(brushPanel.transform.localPosition.y, 1f, 299f);
 		Host.Run(0.5f);
 		Assert.Equal(Vector3.zero, brushPanel.transform.localPosition);
 		Assert.Equal(1, Played("PanelClose"));
@@ -203,6 +204,13 @@ public class ToolsTests
 		Assert.Equal(new[] { 460, 230, 200, 100 }, new[] { tableShip.width, tableShip.height, gridShip.width, gridShip.height });
 		Assert.Equal(400, Child(scene.messageSwatch, 3).GetComponent<UITexture>().height);
 
+		// A free glue from the swatch paints a trail whose particles become glitter.
+		Click("GlueTool");
+		Click("GlueSwatch/#1");
+		Program.Perform("drag 300 700 400 700");
+		Assert.True(UnityEngine.Object.FindObjectOfType<ParticlePlayground.PlaygroundParticlesC>().particleCount > 0);
+		Assert.DoesNotContain(Host.Log, line => line.StartsWith("Error:"));
+
 		// The particle buttons hand their prefab to the sticker manager.
 		Click("ParticleStickers/Button001/ObjectButton");
 		Assert.Same(scene.particleSwatch.particlePrefabs[1], scene.stickers.ParticlePrefab);
@@ -225,6 +233,14 @@ public class ToolsTests
 		wheel.gameObject.SetActive(true);
 		Host.Step();
 		Assert.Equal(new[] { false, true, false, false }, wheel.GetComponentsInChildren<UIToggle>().Select(t => t.value).ToArray());
+
+		// The letter panel selects its own brush, and a letter textures that brush alone.
+		Click("LetterTool");
+		Click("ShowLetterWheel");
+		Click("LetterWheel/Button002/ObjectButton");
+		Assert.Same(GameObject.Find("LetterBrush").GetComponent<ButtonSetBrushSize>().Brush, scene.fingerPainting.currentActiveBrush);
+		Assert.Equal("LetterZ", scene.fingerPainting.currentActiveBrush.brushTextures[0].name);
+		Assert.NotEqual("LetterZ", brush.brushTextures[0].name);
 
 		// Shapes are built again for a new picture, here the blank canvas.
 		scene.colouringManager.StartCoroutine(scene.colouringManager.LoadAssetBundle("blank"));
