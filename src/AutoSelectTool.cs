@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// Sits on a secondary tool panel and, when the panel opens, selects again the button that
-/// SaveAutoSelection last remembered for it (the first button until one is remembered), unless that button is locked.
+/// SaveAutoSelection last remembered for it (the first button until one is remembered), unless
+/// that button is locked.
 /// </summary>
 public class AutoSelectTool : MonoBehaviour
 {
