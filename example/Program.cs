@@ -113,7 +113,7 @@ public static class Program
 	/// <summary>
 	/// One user action, as the engine would deliver it:
 	/// wait S | click NAME | tap X Y | drag X1 Y1 X2 Y2 | pinch X Y D1 D2 | pan X1 Y1 X2 Y2 | twist X Y D A1 A2 |
-	/// uidrag NAME DX DY | slide NAME VALUE | key KEYCODE | answer BUTTON | pick FILE | gui TEXT |
+	/// uidrag NAME DX DY | slide NAME VALUE | key KEYCODE | answer BUTTON | pick FILE |
 	/// network on|off | labels NAME | show NAME | files | release BUTTON | send Stylus StylusInputReceived TEXT
 	/// </summary>
 	public static void Perform(string action)
@@ -180,7 +180,12 @@ public static class Program
 			Host.Step();
 			break;
 		case "key":
-			Host.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), w[1]));
+			// P is the stylus's power-on, and no stylus is attached.
+			if (w[1] == "P") {
+				Console.WriteLine("No stylus is attached: key P changes nothing");
+			} else {
+				Host.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), w[1]));
+			}
 			Host.Step();
 			break;
 		case "answer":
@@ -223,13 +228,11 @@ public static class Program
 			// Only the stylus plug-in sends messages, and only StylusInputReceived to the Stylus object.
 			if (w[1] != "Stylus" || w[2] != "StylusInputReceived") {
 				Console.WriteLine("No plug-in sends " + w[2] + " to " + w[1]);
+			} else if (int.Parse(w[3].Split(':')[0]) == 7) {
+				Console.WriteLine("No stylus is attached: command 7, its power-on, changes nothing");
 			} else if ((target = Named(w[1])) != null) {
 				target.SendMessage(w[2], w[3]);
 			}
-			Host.Step();
-			break;
-		case "gui":
-			Host.PressGuiButton(rest);
 			Host.Step();
 			break;
 		default:

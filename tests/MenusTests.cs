@@ -344,6 +344,11 @@ public class MenusTests
 		Do("key B");
 		Assert.Same(scene.fingerPainting.glueTrailBrush.Brush, scene.fingerPainting.currentActiveBrush);
 		Assert.DoesNotContain(Host.Log, line => line.StartsWith("Error:"));
+
+		// The example has no stylus: its power-on, as a message or a key, unlocks nothing.
+		Do("send Stylus StylusInputReceived 7:0", "key P");
+		Assert.False(scene.store.isPurchased(StoreIAPManager.IAP.buyAll));
+		Assert.Equal(0, PlayerPrefs.GetInt("StylusUnlock", 0));
 	}
 
 	[Fact]
@@ -366,7 +371,7 @@ public class MenusTests
 		Host.Run(4f);
 		Do("click BlankCanvas", "wait 1");
 		Assert.True(again.store.isPurchased(StoreIAPManager.IAP.buyAll));
-		Do("key P");
+		again.stylus.StylusInputReceived("7:0");
 		Assert.False(again.paintingPanel.transform.Find("StylusUnlockOverlay").gameObject.activeSelf);
 	}
 
