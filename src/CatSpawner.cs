@@ -10,7 +10,10 @@ public class CatSpawner : MonoBehaviour {
 		
 		Debug.Log("Spawning: " + spawnMe.name);
 		
-		// Each enable instantiates a new copy; only the most recent is destroyed in OnDestroy.
+		// Each enable replaces the previous copy with a new one; the last is destroyed in OnDestroy.
+		if (spawnedObject != null) {
+			Destroy(spawnedObject);
+		}
 		GameObject go = Instantiate(spawnMe, transform.position, transform.rotation) as GameObject;
 		go.transform.parent = this.transform;
 		go.transform.localScale = Vector3.one;

@@ -296,7 +296,9 @@ public class ColouringManager : TypedSingleton<ColouringManager> {
     }
 
     public static PictureId StringToPictureId(String s) {
-        PictureId pictureId = (PictureId)Enum.Parse(typeof(PictureId), s);
+        // The inverse of PictureId.ToString: "Frozen_03" gives group Frozen and index "03".
+        string[] parts = s.Split(new char[] { '_' }, 2);
+        PictureId pictureId = new PictureId((ColourPaletteGroup)Enum.Parse(typeof(ColourPaletteGroup), parts[0]), parts[1]);
         return pictureId;
     }
 
@@ -496,6 +498,7 @@ public class ColouringManager : TypedSingleton<ColouringManager> {
             // Stored beside the picture, e.g. "Frozen_03_x.png" gives
             // "Frozen_03_x_background.png".
             File.WriteAllBytes(fileName.Replace(".png", "_background.png"), backgroundPngResult);
+            NGUITools.Destroy(backgroundTexture);
         }
 
         string thumbNailSavePath;
@@ -565,6 +568,7 @@ public class ColouringManager : TypedSingleton<ColouringManager> {
 
         NGUITools.Destroy(tex); //don't need this anymore, save memory!
         NGUITools.Destroy(fullSizedTex);
+        NGUITools.Destroy(mat);
 
         // Temporaries go back to the pool only after both reads are done.
         RenderTexture.ReleaseTemporary(renderTexture2);
@@ -638,6 +642,7 @@ public class ColouringManager : TypedSingleton<ColouringManager> {
         } else {
             Debug.LogError("Failed to load assetbundle: " + www.error);
         }
+        www.Dispose();
     }
 
     void Update() {

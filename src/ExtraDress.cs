@@ -14,6 +14,8 @@ public class ExtraDress : MonoBehaviour
 
     public int number = 4;
 
+    private Texture2D dressTexture;
+
 
     void OnEnable()
     {
@@ -26,8 +28,10 @@ public class ExtraDress : MonoBehaviour
 			if (File.Exists(path))
 			{
 				byte[] rawImage = File.ReadAllBytes(path);
-				// LoadImage resizes the texture to the PNG's own dimensions.
-				Texture2D c = new Texture2D(1024, 1024);
+				// LoadImage resizes the texture to the PNG's own dimensions. The same texture is
+				// reloaded on each enable, so materials that already show it stay valid.
+				if (dressTexture == null) dressTexture = new Texture2D(1024, 1024);
+				Texture2D c = dressTexture;
 				c.LoadImage(rawImage);
 				thisMaterial.SetTexture("_ColouringTex", c);
 				

@@ -1076,7 +1076,7 @@ public partial class FingerPainting : MonoBehaviour
         this.zoomScaleTransform = this.transform.parent.parent;
         this.zoomOffsetTransform = this.transform.parent;
 
-        if (instance != this) {
+        if (instance != null && instance != this) {
             Debug.LogError("Warning: Two fingerpainting instances. World likely won't work.");
         }
         // The last instance to wake becomes the static instance. Others only log an error.
@@ -1460,7 +1460,9 @@ public partial class FingerPainting : MonoBehaviour
             particleTrail.Play();
         }
 
-        prevUVCoord = uvCoord;
+        if (uvCalcResult) {
+            prevUVCoord = uvCoord;
+        }
     }
 
     public void CacheOffUndoImage() {
@@ -1617,6 +1619,7 @@ public partial class FingerPainting : MonoBehaviour
 		if (activeBrush == null) {
 			defaultBrushButton.GetComponent<UIToggle>().value = true;
 			defaultBrushButton.GetComponent<ButtonSetBrushSize>().OnClick();
+			activeBrush = currentActiveBrush;
 		}
         float darkening = 1f;
         // The background is darkened only for particle brushes and only when no stored background

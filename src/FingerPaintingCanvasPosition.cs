@@ -22,8 +22,8 @@ public class FingerPaintingCanvasPosition : MonoBehaviour {
 		float aspect = (float)Screen.width / (float)Screen.height;
 		float width = Screen.width;
 		float height = Screen.height;
-		// Scale is relative to a 4:3 screen, so 1024x768 gives 1 and a 16:9 screen gives about
-		// 2.37.
+		// Scale is relative to a 3:4 portrait screen, so 768x1024 gives 1 and a 9:16 screen gives
+		// 0.75.
 		float scale = width / height / 0.75f;
 		this.transform.localScale = Vector3.one * scale;
 		

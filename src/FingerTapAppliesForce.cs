@@ -36,7 +36,7 @@ public class FingerTapAppliesForce : MonoBehaviour {
 		FingerGestures.Finger f0 = gesture.Fingers[0];
 		if (gesture.Phase == ContinuousGesturePhase.Started)
 		{
-			Debug.Log("Selection was: " + gesture.Selection.name);
+			Debug.Log("Selection was: " + gesture.Selection);
 			// Only a drag that starts over this object is claimed; later phases are handled only
 			// for the finger recorded here.
 			if (gesture.Selection != gameObject) return; // only process when the finger started over this button

@@ -38,8 +38,11 @@ public class GetTextureFromPhotoAlbum : MonoBehaviour {
 	IEnumerator LoadTexture()
 	{
 		Texture2D loadedTex = EtceteraAndroid.textureFromFileAtPath( imagePath );
-		while( loadedTex == null )
-			yield return null;
+		if( loadedTex == null )
+		{
+			textureLoadFailed( imagePath );
+			yield break;
+		}
 		
 		textureLoaded( loadedTex );
 	}

@@ -43,6 +43,7 @@ public class SimpleSpawner : MonoBehaviour {
 			GameObject go = GameObject.Find("/" + levelRootName);
 			if (go == null) {
 				Debug.LogError("Disaster: Didn't spawn level");
+				yield break;
 			}
 			go.transform.parent = this.transform;
 			spawnedObject = go;

@@ -50,6 +50,7 @@ public class SinkInteraction : PlayDialogueOnTap
 			NGUITools.PlayDialogRandom(sinkOnClip);
 			// sinkSFXClip needs at least two clips: index 0 on start, 1 on stop.
 			NGUITools.PlaySound(sinkSFXClip[0]);
+			StopCoroutine("AutomatedSink");
 			StartCoroutine("AutomatedSink");
 		}
 	}

@@ -71,6 +71,11 @@ public class StickerPinchTwist : MonoBehaviour
 
 	private GameObject instantiatedModel = null;
 
+	void OnDestroy()
+	{
+		Destroy(instantiatedModel);
+	}
+
 	bool isInitialUpdate = true;
 	
 	void Update()

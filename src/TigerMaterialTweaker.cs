@@ -21,7 +21,7 @@ public class TigerMaterialTweaker : MonoBehaviour {
 	
 		SkinnedMeshRenderer smr = targetObject.GetComponent<SkinnedMeshRenderer>();		
 		// Accessing material gives this renderer its own material instance.
-		smr.material.SetFloat("ScaleX", scaleX);
+		smr.material.SetFloat("_ScaleX", scaleX);
 		smr.material.SetFloat("_ScaleY", scaleY);
 		smr.material.SetFloat("_OffsX", offsX);
 		smr.material.SetFloat("_OffsY", offsY);

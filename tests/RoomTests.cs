@@ -193,13 +193,17 @@ public class RoomTests : JobScene
 		music.Stop();
 		Host.Step();
 		Assert.False(speaker["SpeakerLoop"].enabled);
-		Assert.Equal(new[] { 1f, 2f, 0.5f, 0f }, new[] { "ScaleX", "_ScaleY", "_OffsX", "_OffsY" }.Select(skin.material.GetFloat));
+		Assert.Equal(new[] { 1f, 2f, 0.5f, 0f }, new[] { "_ScaleX", "_ScaleY", "_OffsX", "_OffsY" }.Select(skin.material.GetFloat));
 		Host.Run(1f);
 		Vector3 grown = mesh.localScale;
 		Near(Vector3.one * 0.1f, grown, 0.01f);
 		plant.SendMessage("Grow");
 		Near(grown + Vector3.one * 0.2f / 30f, mesh.localScale, 1e-5f);
 
+		cats.gameObject.SetActive(false);
+		cats.gameObject.SetActive(true);	// a new cat replaces the old one
+		Host.Step();
+		Assert.Equal(1, cats.transform.childCount);
 		Transform cat = cats.transform.GetChild(0);
 		Assert.Equal(new Vector3(1f, 0f, 0f), cat.position);
 		Object.Destroy(cats);

@@ -95,12 +95,16 @@ public class StickersTests
 		Assert.Null(quad.material.mainTexture);
 		Assert.False(camera.isPlaying);
 
-		// The album: the picked image becomes the background.
+		// The album: a file that is no image is reported; the picked image becomes the background.
 		string picked = Path.Combine(Host.PersistentDataPath, "picked.png");
-		File.WriteAllBytes(picked, new Texture2D(16, 8).EncodeToPNG());
+		File.WriteAllBytes(picked, new byte[] { 1, 2, 3 });
 		Program.Perform("click BackgroundTool");
 		Program.Perform("click PhotoAlbum");
 		Assert.Equal("albumImage.jpg", EtceteraAndroid.AlbumPrompt);
+		Program.Perform("pick " + picked);
+		Assert.Contains("textureLoadFailed: " + picked, Host.Log);
+		File.WriteAllBytes(picked, new Texture2D(16, 8).EncodeToPNG());
+		Program.Perform("click PhotoAlbum");
 		Program.Perform("pick " + picked);
 		Assert.Equal(16, quad.material.mainTexture.width);
 		Assert.Equal(8, quad.material.mainTexture.height);
