@@ -16,6 +16,7 @@ public class CreateColourSwatch : MonoBehaviour {
         foreach (Transform child in transform) {
             Destroy(child.gameObject);
         }
+        transform.DetachChildren();
 		// The picture's palette group is looked up with an offset of one, because palette 0 is the
 		// base palette that is appended after it.
 		ColouringManager.ColourPalette theCPalette = TypedSingleton<ColouringManager>.Instance.palettes[(int)TypedSingleton<ColouringManager>.Instance.GetColouringInfo(FingerPainting.instance.pictureId).paletteGroup + 1];

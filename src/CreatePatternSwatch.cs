@@ -18,6 +18,7 @@ public class CreatePatternSwatch : MonoBehaviour {
         foreach (Transform child in transform) {
             Destroy(child.gameObject);
         }
+        transform.DetachChildren();
     }
 
     void OnEnable() {

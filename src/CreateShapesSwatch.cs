@@ -32,6 +32,7 @@ public class CreateShapesSwatch : MonoBehaviour {
         foreach (Transform child in transform) {
             Destroy(child.gameObject);
         }
+        transform.DetachChildren();
         GetComponent<UIGrid>().Reposition();
     }
 

@@ -41,12 +41,12 @@ public class CreateSpokedWheelButtons : MonoBehaviour
 
     void Awake()
     {
-        // The three arrays are reversed in place before the buttons are built. patternNames keeps
-        // its order.
+        // The four arrays are reversed in place before the buttons are built.
         if(hackReverseTheDataAtRuntimeStupid) {
             System.Array.Reverse(spriteNames);
             System.Array.Reverse(patternTextures);
             System.Array.Reverse(audioClips);
+            System.Array.Reverse(patternNames);
         }
         for (int i=0; i<spriteNames.Length; i++)
         {

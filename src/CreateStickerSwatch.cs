@@ -26,6 +26,7 @@ public class CreateStickerSwatch : MonoBehaviour
         foreach (Transform child in transform) {
             Destroy(child.gameObject);
         }
+        transform.DetachChildren();
     }
 
     void OnEnable() 

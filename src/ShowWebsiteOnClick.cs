@@ -23,15 +23,14 @@ public class ShowWebsiteOnClick : MonoBehaviour
 	{
 		if (isNetworkAvailable())
 		{
-			// On iPhone this branch only restores the music volume it just changed, and opens no
-			// page.
+			// On iPhone the page opens at once, with no confirmation.
 			if(Application.platform == RuntimePlatform.IPhonePlayer) 
 			{
 				//When returning from a website, there is no music playing. Here we kick start
 				AudioSource music = (GameObject.Find("/Music").GetComponent<AudioSource>());
 				float curVolume = music.volume;
 				music.volume = 0.0f;
-				
+				Application.OpenURL(httpAddress);
 				music.volume = curVolume;
 			}
 			else if(Application.platform == RuntimePlatform.Android) 

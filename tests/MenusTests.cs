@@ -388,9 +388,16 @@ public class MenusTests
 			Do("click MovieButton");
 			Assert.Equal("HowToPaint.mp4", Host.Movies.Last());
 			Assert.Equal(2, Host.Movies.Count);
+
+			// The website opens at once, with no alert.
+			Host.Platform = RuntimePlatform.IPhonePlayer;
+			Host.InternetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+			Do("click SettingsButton", "wait 1", "click ParentsButton", "click WebsiteButton");
+			Assert.Equal(new[] { "http://www.example.com/" }, Host.OpenedUrls);
 		}
 		finally {
 			Host.Platform = RuntimePlatform.Android;
+			Host.InternetReachability = NetworkReachability.NotReachable;
 		}
 	}
 }

@@ -251,6 +251,35 @@ public class ToolsTests
 	}
 
 	[Fact]
+	public void SwatchesBuiltAgainStartAtTheFirstSlotAndAReversedWheelKeepsItsPatterns()
+	{
+		SceneBuilder scene = Open("LineArtGrid/#0");
+		// Enabled again, a swatch lays its new buttons out from the first slot.
+		foreach (Component swatch in new Component[] { scene.patternSwatch, scene.shapesSwatch, scene.stickerSwatch }) {
+			Vector3 first = Child(swatch, 0).localPosition;
+			swatch.gameObject.SetActive(false);
+			Host.Step();
+			swatch.gameObject.SetActive(true);
+			Host.Step();
+			Assert.Equal(first, Child(swatch, 0).localPosition);
+		}
+
+		// A reversed pattern wheel keeps each sprite with its own pattern.
+		GameObject go = new GameObject("ReversedWheel");
+		go.SetActive(false);
+		CreateSpokedWheelButtons wheel = go.AddComponent<CreateSpokedWheelButtons>();
+		wheel.hackReverseTheDataAtRuntimeStupid = true;
+		wheel.typeToCreate = CreateSpokedWheelButtons.TypeToCreate.Patterns;
+		wheel.basePatternButton = scene.patternWheel.basePatternButton;
+		wheel.spriteNames = new[] { "Stripes", "Dots" };
+		wheel.patternNames = new[] { "Stripes", "Dots" };
+		wheel.patternTextures = new Texture2D[0];
+		wheel.audioClips = new AudioClip[2];
+		go.SetActive(true);
+		Assert.Equal(new[] { "Dots", "Stripes" }, go.GetComponentsInChildren<SelectPatternButton>(true).Select(b => b.patternName).ToArray());
+	}
+
+	[Fact]
 	public void ToolsAreAvailableForThePicturesGroupAndABlankPageTakesAllButTheCruises()
 	{
 		Open("LineArtGrid/#0");

@@ -59,6 +59,7 @@ namespace UnityEngine
 		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int index) { return children[index]; }
 		public int GetSiblingIndex() { return p == null ? 0 : p.children.IndexOf(this); }
+		public void DetachChildren() { foreach (Transform c in children.ToArray()) c.SetParent(null, true); }
 
 		// "a/b/c" walks down through children by name ("/a/b" from the scene root a); inactive ones are found too.
 		public Transform Find(string name)
