@@ -33,7 +33,7 @@ public class CrossSellSetup : MonoBehaviour
 
             WWW iconWWW = new WWW (iconLink);
             yield return iconWWW;
-            gameObject.GetComponent<UITexture>().mainTexture = iconWWW.texture;
+            gameObject.GetComponent<UITexture>().mainTexture = string.IsNullOrEmpty(iconWWW.error) ? iconWWW.texture : defaultIcon;
 
 
         }

@@ -207,6 +207,7 @@ public class LineArtPanelSetup : MonoBehaviour
 
 		foreach (Transform child in transform)
 		{
+			Destroy(child.FindChild("LineArt").GetComponent<UITexture>().material);
 			Destroy(child.gameObject);
 		}
 	}

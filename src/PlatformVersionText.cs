@@ -10,6 +10,6 @@ public class PlatformVersionText : MonoBehaviour
 	/// </summary>
 	void OnEnable()
 	{
-		GetComponent<UILabel>().text = androidVersion;
+		GetComponent<UILabel>().text = Application.platform == RuntimePlatform.IPhonePlayer ? iosVersion : androidVersion;
 	}
 }

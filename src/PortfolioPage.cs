@@ -325,6 +325,7 @@ public class PortfolioPage : MonoBehaviour
                         {
                             Debug.Log("Object tansform is: " + this.transform.position.x + "when loaded" + thumbnailFileInfo.Name);
                             newTexture.name = "LoadedThumbnail_" + thumbnailFileInfo.Name;
+                            Destroy(newTexture);
                             newTexture = www.textureNonReadable;
                             previewTex.material.SetTexture("_MainTex", newTexture);
                             var panel = NGUITools.FindInParents<UIPanel>(transform);
@@ -339,6 +340,8 @@ public class PortfolioPage : MonoBehaviour
                     previewTex.height = (int)(previewTex.width * aspect);
                     GetComponent<UITexture>().height = (int)(GetComponent<UITexture>().width * aspect);
                     previewTex.material.color = Color.white;
+                    // The placeholder of a cancelled load is no longer needed once measured.
+                    if (newTexture != previewTex.material.GetTexture("_MainTex")) Destroy(newTexture);
 
                 }          
             }

@@ -131,8 +131,10 @@ public class SecondaryPanelManager : MonoBehaviour {
 
 	private void OnDisable() 
 	{
-		// Logs even if no tool was started, reporting an empty tool name.
-		this.LogToolTime();
+		// Logs only when a tool is being timed.
+		if (toolToLog != string.Empty) {
+			this.LogToolTime();
+		}
 	}
 	#endregion
 }

@@ -29,7 +29,7 @@ public class SetupPortfolioGallery : MonoBehaviour
 	void OnDisable()
 	{
 		// Each page's thumbnail texture is destroyed to free memory, except the shared white
-		// placeholder.
+		// placeholder, and so is the page's own material.
 		foreach (Transform page in transform)
 		{
 			UITexture previewTex = page.FindChild("Thumbnail").GetComponent<UITexture>();
@@ -38,6 +38,7 @@ public class SetupPortfolioGallery : MonoBehaviour
 			{
 				Destroy(backgroundPicture);
 			}
+			Destroy(previewTex.material);
 		}
 
 		foreach (Transform child in transform)

@@ -25,7 +25,7 @@ public class ToolState : MonoBehaviour {
 
 	public void TogglePos () {
 		if(GetComponent<UIToggle>().value)
-			transform.localPosition = new Vector3(transform.localPosition.x, defaultPos.y, transform.localPosition.z) + Vector3.up * selectedOffset + Vector3.right * selectedXOffset;
+			transform.localPosition = new Vector3(defaultPos.x, defaultPos.y, transform.localPosition.z) + Vector3.up * selectedOffset + Vector3.right * selectedXOffset;
 		else
 			transform.localPosition = new Vector3(defaultPos.x, defaultPos.y, transform.localPosition.z);
 			
