@@ -174,13 +174,13 @@ Color.yellow, Color.green, Color.cyan, Color.blue, new Color32(128, 0, 255, 255)
 		// Each stroke is pushed slightly nearer the camera than the one before it, so newer
 		// strokes draw on top. For example, stroke 0 sits at z 11.0 and stroke 250 at z 10.75.
 		// From stroke 1000 on the offset reaches zero and then goes negative.
-		float secs = (float)(1000 - currentStrokeCount) / 1000.0f;
+		float depthOffset = (float)(1000 - currentStrokeCount) / 1000.0f;
 		Mesh newMesh = new Mesh();
 		newMesh.MarkDynamic();
 		Camera parentCam = (IsRenderedToStaticStrokeRT()) ? FingerPainting.instance.strokeCameraDoNotClear : FingerPainting.instance.strokeCamera;
 		mf.mesh = newMesh;
 		transform.parent = parentCam.transform;
-		transform.localPosition = new Vector3(-0.0f, -0.0f, 10.0f + secs);
+		transform.localPosition = new Vector3(-0.0f, -0.0f, 10.0f + depthOffset);
 
 
 		FingerPainting _FP = FingerPainting.instance;
@@ -402,10 +402,10 @@ Color.yellow, Color.green, Color.cyan, Color.blue, new Color32(128, 0, 255, 255)
 					p.transform.rotation = brush.particlePrefab.transform.rotation;
 				}
 				
-				int particleLayerMask = LayerMask.NameToLayer("FingerPaintingParticles");
+				int particleLayer = LayerMask.NameToLayer("FingerPaintingParticles");
 				foreach (Transform t in p.GetComponentsInChildren<Transform>())
 				{
-					t.gameObject.layer = particleLayerMask;
+					t.gameObject.layer = particleLayer;
 				}
 			}
 			else if (brush.particlePrefab && brush.isParticleDraggable)
@@ -416,11 +416,11 @@ Color.yellow, Color.green, Color.cyan, Color.blue, new Color32(128, 0, 255, 255)
 					p.transform.parent = transform;
 					draggableParticles = p;
 
-					int particleLayerMask = LayerMask.NameToLayer("FingerPaintingParticles");
+					int particleLayer = LayerMask.NameToLayer("FingerPaintingParticles");
 
 					foreach (Transform t in p.GetComponentsInChildren<Transform>())
 					{
-						t.gameObject.layer = particleLayerMask;
+						t.gameObject.layer = particleLayer;
 					}
 				}
 				

@@ -535,9 +535,9 @@ public class ColouringManager : TypedSingleton<ColouringManager> {
 
         Graphics.Blit(materialTexture, renderTexture, mat);
         // The gallery thumbnail is half size, e.g. 768x1152 becomes 384x576.
-        RenderTexture renderTexture2 = RenderTexture.GetTemporary(renderTexture.width / 2, renderTexture.height / 2, 0, RenderTextureFormat.ARGB32);
-        Graphics.Blit(renderTexture, renderTexture2);
-        Texture2D tex = new Texture2D(renderTexture2.width, renderTexture2.height, TextureFormat.ARGB32, false);
+        RenderTexture halfSizeRenderTexture = RenderTexture.GetTemporary(renderTexture.width / 2, renderTexture.height / 2, 0, RenderTextureFormat.ARGB32);
+        Graphics.Blit(renderTexture, halfSizeRenderTexture);
+        Texture2D tex = new Texture2D(halfSizeRenderTexture.width, halfSizeRenderTexture.height, TextureFormat.ARGB32, false);
         tex.name = "Thumbnail";
 
         Texture2D fullSizedTex = new Texture2D(renderTexture.width, renderTexture.height, TextureFormat.ARGB32, false);
@@ -546,7 +546,7 @@ public class ColouringManager : TypedSingleton<ColouringManager> {
         // ReadPixels reads whatever is active, so each target is made active in turn and the
         // previous one is restored after both reads.
         RenderTexture oldRT = RenderTexture.active;
-        RenderTexture.active = renderTexture2;
+        RenderTexture.active = halfSizeRenderTexture;
         tex.ReadPixels(new Rect(0, 0, tex.width, tex.height), 0, 0);
         tex.Apply();
 
@@ -571,7 +571,7 @@ public class ColouringManager : TypedSingleton<ColouringManager> {
         NGUITools.Destroy(mat);
 
         // Temporaries go back to the pool only after both reads are done.
-        RenderTexture.ReleaseTemporary(renderTexture2);
+        RenderTexture.ReleaseTemporary(halfSizeRenderTexture);
         RenderTexture.ReleaseTemporary(renderTexture);
     }
 

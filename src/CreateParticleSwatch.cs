@@ -23,8 +23,8 @@ public class CreateParticleSwatch : MonoBehaviour {
             }
             targetSprite.spriteName = spriteNames[i];
 			
-            var sbsbc = newButton.GetComponentInChildren<SelectParticleButton>();
-            sbsbc.prefab = particlePrefabs[i];
+            var particleButton = newButton.GetComponentInChildren<SelectParticleButton>();
+            particleButton.prefab = particlePrefabs[i];
 			
             var toggle = newButton.GetComponentInChildren<UIToggle>();
             var pressSound = newButton.GetComponentInChildren<UIPlaySound>();

@@ -32,8 +32,8 @@ public class CreatePatternSwatch : MonoBehaviour {
                 for (int i=0; i<pat.patternNames.Length; i++)
                 {
                     GameObject _newButton = NGUITools.AddChild(gameObject, basePatternButton);
-                    var sbsbc = _newButton.GetComponentInChildren<ButtonSetBrushSize>();
-                    sbsbc.Brush.patternName = pat.patternNames[i];
+                    var brushButton = _newButton.GetComponentInChildren<ButtonSetBrushSize>();
+                    brushButton.Brush.patternName = pat.patternNames[i];
                     var toggle = _newButton.GetComponentInChildren<UIToggle>();
                     _newButton.GetComponent<UITexture>().mainTexture = pat.thumbnail[i];
                     // i restarts for each group, so every available group gets its own

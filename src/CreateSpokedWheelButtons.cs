@@ -66,18 +66,18 @@ public class CreateSpokedWheelButtons : MonoBehaviour
             }
             targetSprite.spriteName = spriteNames[i];
 			
-            SelectPatternButton sbsbc = newButton.GetComponentInChildren<SelectPatternButton>();
+            SelectPatternButton patternButton = newButton.GetComponentInChildren<SelectPatternButton>();
             // Stickers read patternTextures[i] and Patterns read patternNames[i]. Whichever array
             // is used must be at least as long as spriteNames.
             if(typeToCreate == TypeToCreate.Stickers)
             { 
-                sbsbc.overrideBrush = true;
-                sbsbc.brush = patternTextures[i];
+                patternButton.overrideBrush = true;
+                patternButton.brush = patternTextures[i];
             }
             else if(typeToCreate == TypeToCreate.Patterns)
             {
-                sbsbc.overridePattern = true;
-                sbsbc.patternName = patternNames[i];
+                patternButton.overridePattern = true;
+                patternButton.patternName = patternNames[i];
             }
 			
             UIToggle toggle = newButton.GetComponentInChildren<UIToggle>();

@@ -23,11 +23,11 @@ public class CreateWheelColourButtons : MonoBehaviour
             newButton.transform.Find("PencilButtonPrefab/TintedPencilSprite").GetComponent<UISprite>().spriteName = spriteNames[i];
             newButton.transform.Find("PencilButtonPrefab/ColourHighlight").GetComponent<UISprite>().spriteName = spriteNamesSelected[i];
 			
-            var cspbsc = newButton.GetComponentInChildren<PencilButtonSetBrushColour>();
+            var pencilButton = newButton.GetComponentInChildren<PencilButtonSetBrushColour>();
             Color tempC = colors[i];
             // Only the brush colour is forced opaque. The source colour's alpha is dropped.
             tempC.a = 1;
-            cspbsc.untintedColour = tempC;
+            pencilButton.untintedColour = tempC;
 			
             UIToggle toggle = newButton.GetComponentInChildren<UIToggle>();
             var pressSound = newButton.GetComponentInChildren<UIPlaySound>();

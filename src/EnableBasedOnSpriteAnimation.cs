@@ -13,11 +13,11 @@ public class EnableBasedOnSpriteAnimation : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		bool temp =  sprite.enabled;
+		bool wasEnabled =  sprite.enabled;
 		sprite.enabled = (anim.isPlaying && anim.CurrentIndex == frameIdx);
 		
 		// Refresh the panel only when visibility flips, sparing a redraw every frame.
-		if(sprite.enabled != temp){
+		if(sprite.enabled != wasEnabled){
 			UIPanel.Find(transform).Refresh();
 		}
 	}

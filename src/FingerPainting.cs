@@ -443,11 +443,11 @@ public partial class FingerPainting : MonoBehaviour
         }
 
         string assetPath = colouring.GetColouringInfo(pictureId).baseSkinPaintingTexResourceName;
-		Texture2D asset2 = null;
+		Texture2D baseSkinPaintingTex = null;
 		if (!string.IsNullOrEmpty(assetPath)) {
-            asset2 = Resources.Load(resourcePath + assetPath) as Texture2D;
+            baseSkinPaintingTex = Resources.Load(resourcePath + assetPath) as Texture2D;
         } else {
-            asset2 = colouring.GetColouringInfo(pictureId).baseSkinPaintingTex;
+            baseSkinPaintingTex = colouring.GetColouringInfo(pictureId).baseSkinPaintingTex;
         }        
         CreateBrushMaterials();
 
@@ -1290,12 +1290,11 @@ public partial class FingerPainting : MonoBehaviour
 			// With 10 steps, i runs from 1 to 9, giving angles of 36, 72 … 324. The touched point
 			// itself fills the 0 position, so ten points sit evenly around the circle.
 			float normalizedAngle = (float)i / (float)numberOfStrokesInCircle;
-			// The value is in degrees, which is what Quaternion.Euler below expects.
-			float angleRads = normalizedAngle * 360f;
+			float angleDegrees = normalizedAngle * 360f;
 
 			// Needs to move to center, rotate there, and then move back.
 
-			Quaternion newRot = Quaternion.Euler(0f, 0f, angleRads);
+			Quaternion newRot = Quaternion.Euler(0f, 0f, angleDegrees);
 			Matrix4x4 localRotationMat = Matrix4x4.identity;
 			localRotationMat.SetTRS(Vector3.zero, newRot, Vector3.one);
 
@@ -1695,9 +1694,9 @@ public partial class FingerPainting : MonoBehaviour
 
     private void CheckForAndPlayCarvingMovie() {
         ColouringManager.ColouringInfo pictureInfo = ColouringManager.Instance.GetColouringInfo(pictureId);
-        bool carvingTutorialPlayed = pictureInfo.isCarveable;
+        bool isCarveable = pictureInfo.isCarveable;
         bool shouldPlayMinnieStencilVideo = pictureId.ToString().Contains("GardenPumpkin");
-        if (carvingTutorialPlayed && isInitialUpdate) {
+        if (isCarveable && isInitialUpdate) {
             magicPaintingButton.GetComponent<UIToggle>().value = true;
             string movieKey = shouldPlayMinnieStencilVideo ? "MinnieVideoHasEverBeenPlayed" : "MickeyVideoHasEverBeenPlayed";
             int carvingMovieWatched = PlayerPrefs.GetInt(movieKey, 0);

@@ -241,14 +241,14 @@ public class GeometryStickerManagerCS : MonoBehaviour
 		// Only world position, z rotation and x scale are saved. Scale is restored uniformly from
 		// sx.
 		XElement xml = new XElement("stickers",
-			from skill in allActiveStickers
+			from sticker in allActiveStickers
 				select new XElement("sticker",
-				                    new XAttribute("name", skill.name),
-				                    new XAttribute("tx", skill.transform.position.x),
-				                    new XAttribute("ty", skill.transform.position.y),
-				                    new XAttribute("tz", skill.transform.position.z),
-				                    new XAttribute("rz", skill.transform.rotation.eulerAngles.z),
-				                    new XAttribute("sx", skill.transform.localScale.x)));
+				                    new XAttribute("name", sticker.name),
+				                    new XAttribute("tx", sticker.transform.position.x),
+				                    new XAttribute("ty", sticker.transform.position.y),
+				                    new XAttribute("tz", sticker.transform.position.z),
+				                    new XAttribute("rz", sticker.transform.rotation.eulerAngles.z),
+				                    new XAttribute("sx", sticker.transform.localScale.x)));
 		
 		// Then stick em in a file
 		string fullXML = xml.ToString();

@@ -22,15 +22,14 @@ public class ObjectLinearMeshUVs : MonoBehaviour {
 		//you can simulate this by using the objects bounding box min and max values.
 		Bounds bounds = mesh.bounds;
 		Vector3 bMin = bounds.min;
-		// This holds the box size, not its max corner, so each axis divides to a 0..1 fraction.
-		Vector3 bMax = bounds.size;
+		Vector3 bSize = bounds.size;
 		
 		for (int i = 0; i < Verts.Length; i++) {
 			
 			float OffZ = 0.03f;
 			// With min y 0 and size 2, a vertex at y 0.5 gets u = 1 - 0.25 = 0.75; v is shifted up
 			// by the fixed 0.03 offset.
-			uvs[i] = new Vector2(1 - (Verts[i].y - bMin.y) / bMax.y, 1 + OffZ - (Verts[i].z - bMin.z) / bMax.z);    
+			uvs[i] = new Vector2(1 - (Verts[i].y - bMin.y) / bSize.y, 1 + OffZ - (Verts[i].z - bMin.z) / bSize.z);    
 
 		}
 		

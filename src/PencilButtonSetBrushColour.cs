@@ -21,8 +21,8 @@ public class PencilButtonSetBrushColour : MonoBehaviour {
 		if (tintSprite)
 		{
 			Transform tintTrans = transform.Find(tintSpriteName);
-			UISprite tintSprite = tintTrans.GetComponent<UISprite>();
-			col = tintSprite.color;
+			UISprite tintedSprite = tintTrans.GetComponent<UISprite>();
+			col = tintedSprite.color;
 		}
 		
 		
@@ -45,8 +45,8 @@ public class PencilButtonSetBrushColour : MonoBehaviour {
 		// The colour is stored and shown on the tint sprite, which OnClick later reads as the
 		// brush colour.
 		Transform tintTrans = transform.Find(tintSpriteName);
-		UISprite tintSprite = tintTrans.GetComponent<UISprite>();
-		tintSprite.color = newColour;
+		UISprite tintedSprite = tintTrans.GetComponent<UISprite>();
+		tintedSprite.color = newColour;
 	}
 	
 	// Use this for initialization

@@ -12,7 +12,7 @@ public class TweenFlowGUI : BaseDemoGUI
     // Use this for initialization
     void Start()
     {
-        var tween = new TweenConfig().setEaseType( EaseType.QuadIn ).materialColor( Color.magenta ).eulerAngles( new Vector3( 0, 360f, 0 ) ).position( new Vector3( 2f, 8f, 0 ), true ).setIterations( 2, LoopType.PingPong );
+        var config = new TweenConfig().setEaseType( EaseType.QuadIn ).materialColor( Color.magenta ).eulerAngles( new Vector3( 0, 360f, 0 ) ).position( new Vector3( 2f, 8f, 0 ), true ).setIterations( 2, LoopType.PingPong );
 
         // The whole timeline repeats twice.
         var flow = new TweenFlow().setIterations( 2 );
@@ -25,7 +25,7 @@ public class TweenFlowGUI : BaseDemoGUI
         var pos = 0f;
         foreach( var cube in cubes )
         {
-            var cubeTween = new Tween( cube, 0.5f, tween );
+            var cubeTween = new Tween( cube, 0.5f, config );
 
             // Unlike a chain, insert places each tween at an absolute start time.
             flow.insert( pos, cubeTween );

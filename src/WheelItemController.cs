@@ -46,14 +46,14 @@ public class WheelItemController : MonoBehaviour
 
 		for (int ii = 0; ii < itemCount; ii++)
 		{
-            string str = "Button" + ii.ToString("000");
-            childButtons[ii] = colourButtonRoot.transform.Find(str);
+            string buttonName = "Button" + ii.ToString("000");
+            childButtons[ii] = colourButtonRoot.transform.Find(buttonName);
 
 			UIToggle uiChild = childButtons[ii].GetComponentsInChildren<UIToggle>(true)[0];
 			
 			if (!uiChild)
 			{
-                Debug.LogError("Why no checkbox on " + str);
+                Debug.LogError("Why no checkbox on " + buttonName);
 			}
 		}
 
@@ -138,8 +138,8 @@ public class WheelItemController : MonoBehaviour
 		}
 
 		// animate actual rotation from part to full done here
-		float fullCircleDeg = 360f/slotCount;
-		fractionalRot = Mathf.Repeat(wheelRot, fullCircleDeg); 
+		float degreesPerSlot = 360f/slotCount;
+		fractionalRot = Mathf.Repeat(wheelRot, degreesPerSlot); 
 
 		spokeRoot.transform.localEulerAngles = new Vector3(0,0,fractionalRot);
 	}
