@@ -122,7 +122,7 @@ Color.yellow, Color.green, Color.cyan, Color.blue, new Color32(128, 0, 255, 255)
 
 	public void AddPointsToStroke(Vector2[] uvs, float[] pointSizes, Color32[] colours, FingerPainting.Stroke s, bool isPointFromParticle = false)
 	{
-		float[] sizes = Enumerable.Repeat((float)s.brushSize, uvs.Length).ToArray();
+		float[] sizes = Enumerable.Repeat(s.brushSize, uvs.Length).ToArray();
 
 		// because we are drawing using uvs, caching might be possible, to get around screen drawing limitations caused by changeable camera zoom
 		if ((dynamicBrushType == FingerPainting.DynamicBrushType.GluePaint))

@@ -31,9 +31,8 @@ public class ExtraDress : MonoBehaviour
 				// LoadImage resizes the texture to the PNG's own dimensions. The same texture is
 				// reloaded on each enable, so materials that already show it stay valid.
 				if (dressTexture == null) dressTexture = new Texture2D(1024, 1024);
-				Texture2D c = dressTexture;
-				c.LoadImage(rawImage);
-				thisMaterial.SetTexture("_ColouringTex", c);
+				dressTexture.LoadImage(rawImage);
+				thisMaterial.SetTexture("_ColouringTex", dressTexture);
 				
 			}else
 			{

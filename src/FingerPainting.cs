@@ -718,7 +718,7 @@ public partial class FingerPainting : MonoBehaviour
             spawned3DModel.GetComponent<Renderer>().enabled = false;
 
             // BADDD!!!! runtime instantiation!!!!! if it causes issues, we'll have to probably add ourselves to the scene objects 
-            GeoStickerBackground geoBackground = spawned3DModel.AddComponent<GeoStickerBackground>() as GeoStickerBackground;
+            GeoStickerBackground geoBackground = spawned3DModel.AddComponent<GeoStickerBackground>();
             geoBackground.stickerCamera = spawnedCamera;
             
             GeometryStickerManagerCS.Instance.stickerCamera = spawnedCamera;

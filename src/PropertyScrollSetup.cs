@@ -13,18 +13,17 @@ public class PropertyScrollSetup : MonoBehaviour
 	
 	public void AutoCenterOnProperty( ColouringManager.ColourPaletteGroup activeProperty, bool isDeluxeTool )
 	{
-		ColouringManager.ColourPaletteGroup p = activeProperty;
-		if ( p != ColouringManager.ColourPaletteGroup.Blank )
+		if ( activeProperty != ColouringManager.ColourPaletteGroup.Blank )
 		{
 			// The "_zzDeluxe" suffix makes the deluxe button's name sort just after the active
 			// palette button, so the grid reposition places it beside that button.
-			deluxeToolButton.name = buttons[ (int)p ].name + "_zzDeluxe";
+			deluxeToolButton.name = buttons[ (int)activeProperty ].name + "_zzDeluxe";
 
 			//Position the button
 			GetComponentInChildren<UIGrid>().Reposition();
 
 			//Center on the button
-			GetComponentInChildren<UICenterOnChild>().CenterOn( buttons[ (int)p ] );
+			GetComponentInChildren<UICenterOnChild>().CenterOn( buttons[ (int)activeProperty ] );
 		}
 		
 		// Make sure the deluxe tool ends up focused

@@ -16,15 +16,13 @@ public class SetAudioVolume : MonoBehaviour {
 	
 		//this code takes the SFX var value and writes is to the specific UI sound var which any
 		//UI feedback sounds should work off of
-		float temp = PlayerPrefs.GetFloat("soundVolume", 1f);
-		float finalValue = temp;
+		float finalValue = PlayerPrefs.GetFloat("soundVolume", 1f);
 		finalValue = Mathf.Clamp(finalValue, 0f, 1f);
 		NGUITools.soundVolume = finalValue;
 		
 		
 		//this code sorts out the music volume
-		temp = PlayerPrefs.GetFloat("musicVolume", 1f);
-		finalValue = temp;
+		finalValue = PlayerPrefs.GetFloat("musicVolume", 1f);
 		finalValue = Mathf.Clamp(finalValue, 0f, 1f);
 		
 		// Expects a root object named Music with an AudioSource.

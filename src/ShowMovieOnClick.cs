@@ -19,7 +19,6 @@ public class ShowMovieOnClick : MonoBehaviour
 	{
 		if(Application.platform == RuntimePlatform.IPhonePlayer || Application.platform == RuntimePlatform.Android)
 		{
-	        string path = movieName;
 			Handheld.PlayFullScreenMovie(movieName, backgroundColour,
 	                                         FullScreenMovieControlMode.CancelOnInput, scalingMode);		
 		}

@@ -83,8 +83,7 @@ public class ToolbarOption : MonoBehaviour
 		check.transform.localScale = baseSprite.transform.localScale;
 
 		// replace the sprite name with checked version
-		string text = baseSprite.spriteName;
-        string fixedText = text.Replace("_0001s", string.Empty);
+        string fixedText = baseSprite.spriteName.Replace("_0001s", string.Empty);
 
 		checkedSprite = check.GetComponent<UISprite>();
 		checkedSprite.spriteName = fixedText;
