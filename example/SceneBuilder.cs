@@ -1,5 +1,6 @@
 // The example's scene builder: makes the objects that the app's scenes would hold, with the fields
-// that the scenes would set (only what the jobs need). The example program and the tests use it.
+// that the scenes would set (only what the examples and tests need). The example program and the
+// tests use it.
 using System;
 using System.IO;
 using System.Reflection;

@@ -1,8 +1,8 @@
-// Job 20, colour mixing: the frosting's two targets and their CMYK mix, RGBToCMYK's conversions and its Lab average.
+// Colour mixing: the frosting's two targets and their CMYK mix, RGBToCMYK's conversions and its Lab average.
 using UnityEngine;
 using Xunit;
 
-public class ColourMixingTests : JobScene
+public class ColourMixingTests : SmallScene
 {
 	static GameObject Swatch(string name, Color colour)
 	{

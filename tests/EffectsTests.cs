@@ -1,9 +1,9 @@
-// Job 25, effects, camera and layout helpers, each in a scene that gives it what it reads.
+// Effects, camera and layout helpers, each in a scene that gives it what it reads.
 using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class EffectsTests : JobScene
+public class EffectsTests : SmallScene
 {
 	static T Add<T>(string name, GameObject parent = null) where T : Component { return Make(name, parent).AddComponent<T>(); }
 

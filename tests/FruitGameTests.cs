@@ -1,8 +1,8 @@
-// Job 23, the fruit game: spawning, the kill volume, bombs and bullets, and slicing by tap.
+// The fruit game: spawning, the kill volume, bombs and bullets, and slicing by tap.
 using UnityEngine;
 using Xunit;
 
-public class FruitGameTests : JobScene
+public class FruitGameTests : SmallScene
 {
 	GameObject fruitPrefab;
 

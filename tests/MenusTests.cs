@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 16 to 19: sound and music settings, menus, links and promotion, and the stylus.
+// Sound and music settings, menus, links and promotion, and the stylus.
 public class MenusTests
 {
 	static SceneBuilder AtTitle(Action beforeLoad = null)

@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 2 to 5: the title screen, choosing a category, opening a page and the blank canvas.
+// The title screen, choosing a category, opening a page and the blank canvas.
 public class PagesTests
 {
 	static bool Played(string clip)

@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 6 and 12: painting with a finger, undo, clear, zoom and pan.
+// Painting with a finger, undo, clear, zoom and pan.
 public class PaintingTests
 {
 	// The stroke space of a screen point, y -1..1 over the canvas height (checked in the first test).

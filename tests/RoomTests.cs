@@ -1,10 +1,10 @@
-// Jobs 21 and 22, rooms and their interactions: loading, switching and unloading rooms, the AR hand-over, and taps, drags and timers in a room.
+// Rooms and their interactions: loading, switching and unloading rooms, the AR hand-over, and taps, drags and timers in a room.
 using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class RoomTests : JobScene
+public class RoomTests : SmallScene
 {
 	static SceneManager.SceneDescription Room(SceneManager.SceneId id, string level)
 	{

@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 13 and 14: saving a picture and the portfolio. The renderer is not rebuilt, so where a test
+// Saving a picture and the portfolio. The renderer is not rebuilt, so where a test
 // needs pixels in the stroke or background layer it fills the layer as a render would.
 public class SaveAndPortfolioTests
 {

@@ -4,7 +4,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// Jobs 10 and 11: backgrounds (swatch, camera, photo album), stickers and the reveal model.
+// Backgrounds (swatch, camera, photo album), stickers and the reveal model.
 public class StickersTests
 {
 	static void Do(string action, params Vector2[] points)

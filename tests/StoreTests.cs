@@ -5,7 +5,7 @@ using UnityEngine.Purchasing;
 using Xunit;
 using IAP = StoreIAPManager.IAP;
 
-// Job 15: the store, unpaid. Only the store stand-in's test call marks a product bought.
+// The store, unpaid. Only the store stand-in's test call marks a product bought.
 public class StoreTests
 {
 	// The store answers purchasing's start before the second frame's Update.

@@ -6,7 +6,7 @@ using Xunit;
 using Group = ColouringManager.ColourPaletteGroup;
 using Selection = SecondaryPanelManager.SecondarySelection;
 
-// Jobs 7 to 9: choosing tools and colours, and the tool swatches built for the picture's group.
+// Choosing tools and colours, and the tool swatches built for the picture's group.
 public class ToolsTests
 {
 	static SceneBuilder Open(string button, string locale = "")

@@ -1,8 +1,8 @@
-// Job 24, the tween demos: position, colour, paths, ease, iterations, ping-pong, and the chain's and flow's timelines.
+// The tween demos: position, colour, paths, ease, iterations, ping-pong, and the chain's and flow's timelines.
 using UnityEngine;
 using Xunit;
 
-public class TweenDemoTests : JobScene
+public class TweenDemoTests : SmallScene
 {
 	static Transform Cube(string name, float x)
 	{

@@ -1,14 +1,14 @@
-// Small scenes that the host builds around the room, game and effect scripts (jobs 20-25).
+// Small scenes that the host builds around the room, game and effect scripts.
 using System;
 using System.IO;
 using UnityEngine;
 using Xunit;
 
-public class JobScene : IDisposable
+public class SmallScene : IDisposable
 {
 	protected Camera cam;
 
-	public JobScene()
+	public SmallScene()
 	{
 		Host.PersistentDataPath = Path.Combine(Path.GetTempPath(), "colouring-tests", Guid.NewGuid().ToString());
 		Host.ResourcesPath = Path.Combine(AppContext.BaseDirectory, "Resources");
